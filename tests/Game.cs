@@ -34,6 +34,12 @@ public sealed class Game
 
 	public string Log { get { return output.ToString(); } }
 
+	/// <summary>Whether the scene was asked for (built, or not built yet on this branch).</summary>
+	public bool Reached(string scene)
+	{
+		return Log.Contains("Loaded scene " + scene + "\n") || Log.Contains("Scene " + scene + " is not built yet");
+	}
+
 	/// <summary>The text of the active label at that path.</summary>
 	public string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 }
