@@ -7,7 +7,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Console.OutputEncoding = System.Text.Encoding.UTF8;
+		Console.InputEncoding = Console.OutputEncoding = System.Text.Encoding.UTF8;
 		int prefs = Array.IndexOf(args, "--prefs");
 		PlayerPrefs.FilePath = prefs >= 0 && prefs + 1 < args.Length ? args[prefs + 1] : "playerprefs.json";
 		Host host = new Host();
