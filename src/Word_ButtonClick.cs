@@ -596,6 +596,7 @@ public class Word_ButtonClick : MonoBehaviour {
                 wordTemp[0] = _ExamJsonWord.ExamData[ButtonID].Chinese1;
                 wordTemp[1] = _ExamJsonWord.ExamData[ButtonID].Chinese2;
                 wordTemp[2] = _ExamJsonWord.ExamData[ButtonID].Chinese3;
+                SoundAdd = 0;
                 Debug.Log("A");
                 pos1SpriteName = Pos1Sprite.spriteName;
             }
