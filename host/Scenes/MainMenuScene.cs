@@ -56,6 +56,7 @@ public static partial class Scenes
 		MainMenuMouseDown background = Build.At<MainMenuMouseDown>(ui + "Background");
 		Build.At<BoxCollider>(ui + "Background");
 		background._MainMenu = menu;
+		menu.isOver = true;
 		background.GParents = camera.transform;
 		background.thisCamera = camera;
 		Resources.RegisterPrefab("Prefabs/ClickEffect", Build.At<UISprite>("ClickEffect").gameObject);
