@@ -416,7 +416,7 @@ public class MemoryGame : MonoBehaviour
 	{
 		GameStartPanel.SetActive(false);
 		GetNextQuestion();
-		StartCoroutine(Timer());
+		StartCoroutine("Timer");
 	}
 	
 	public void Next()
@@ -915,8 +915,8 @@ public class MemoryGame : MonoBehaviour
 	
 	/// <summary>
 	/// Runs once per second and takes one second off the clock. The bar shrinks by 6.29 per tick,
-	/// 377.4 over the full 60 s. While paused the tick still counts once, then the chain stops
-	/// until GameContinue starts it again.
+	/// 377.4 over the full 60 s. It runs by name, so GamePause stops it and GameContinue starts it
+	/// again.
 	/// </summary>
 	IEnumerator Timer()
 	{
@@ -928,7 +928,7 @@ public class MemoryGame : MonoBehaviour
 			{
 				timeIn.transform.localScale = new Vector3(timeIn.transform.localScale.x - 6.29f, timeIn.transform.localScale.y, timeIn.transform.localScale.z);
 				
-				StartCoroutine(Timer());
+				StartCoroutine("Timer");
 			}
 		}
 	}
@@ -1056,7 +1056,7 @@ public class MemoryGame : MonoBehaviour
 	void GameContinue()
 	{
 		
-		StartCoroutine(Timer());
+		StartCoroutine("Timer");
 	}
 	
 	/// <summary>
