@@ -217,16 +217,14 @@ public class GamesTests
 	[Fact]
 	public void PauseStopsTheClockRestartCountsAFinishedRoundMenuLeaves()
 	{
-		Game game = Play(0, 10);
-		Func<float> clock = () => GameObject.Find(Top + "TimeSheet/TimeLine").transform.localScale.x;
-		game.Do("tap Pause");
-		float paused = clock();
-		game.Do("wait 5");
-		Assert.Equal(paused, clock());
-		game.Do("tap Continue", "wait 2");
-		Assert.True(clock() < paused - 12);
+		Game game = Play(2, 20);
+		Func<double> ticks = () => Math.Round((377.4f - GameObject.Find(Top + "TimeSheet/TimeLine").transform.localScale.x) / 6.29f);
+		game.Do("tap Pause", "wait 5");
+		Assert.Equal(0, ticks());
+		game.Do("tap Continue", "wait 2", "tap Pause", "tap Continue", "wait 10");
+		Assert.Equal(12, ticks());
 		game.Do("tap Pause", "tap Restart");
-		Assert.Equal(0, PlayerPrefs.GetInt("HearingPlayCount"));
+		Assert.Equal(0, PlayerPrefs.GetInt("MemeroyPlayCount"));
 		Assert.True(Shown("UI Root/Camera/GameExplan"));
 		game.Do("tap Start", "wait 3.7");
 		Finish(game);
@@ -234,7 +232,7 @@ public class GamesTests
 		Assert.False(Shown(End + "NextButton"));
 		Assert.Equal(string.Empty, Pass());
 		game.Do("tap Restart");
-		Assert.Equal(1, PlayerPrefs.GetInt("HearingPlayCount"));
+		Assert.Equal(1, PlayerPrefs.GetInt("MemeroyPlayCount"));
 		game.Do("tap Pause", "tap Menu");
 		Assert.True(game.Reached("ChoiceLevel"));
 	}
