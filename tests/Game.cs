@@ -34,10 +34,10 @@ public sealed class Game
 
 	public string Log { get { return output.ToString(); } }
 
-	/// <summary>Whether the scene was asked for (built, or not built yet on this branch).</summary>
+	/// <summary>Whether the scene was loaded at some point.</summary>
 	public bool Reached(string scene)
 	{
-		return Log.Contains("Loaded scene " + scene + "\n") || Log.Contains("Scene " + scene + " is not built yet");
+		return Log.Contains("Loaded scene " + scene + "\n");
 	}
 
 	/// <summary>The text of the active label at that path.</summary>
