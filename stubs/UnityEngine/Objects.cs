@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position); }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
-
 		/// <summary>Takes effect at the end of the frame; null does nothing.</summary>
 		public static void Destroy(Object obj) { if ((object)obj != null) Engine.DestroyLater(obj); }
 

@@ -8,7 +8,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	/// <summary>Ints, floats and strings are kept apart: a key read as another type gives the default.</summary>
+	/// <summary>Ints and strings are kept apart: a key read as another type gives the default.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
@@ -27,7 +27,7 @@ namespace UnityEngine
 				{
 					JsonElement v = p.Value.GetProperty("v");
 					string type = p.Value.GetProperty("t").GetString();
-					Values[p.Name] = type == "i" ? v.GetInt32() : type == "f" ? v.GetSingle() : (object)v.GetString();
+					Values[p.Name] = type == "i" ? v.GetInt32() : (object)v.GetString();
 				}
 			}
 		}
@@ -35,19 +35,15 @@ namespace UnityEngine
 		public static void Save()
 		{
 			if (file == null) return;
-			var data = Values.ToDictionary(p => p.Key, p => new Dictionary<string, object> { { "t", p.Value is int ? "i" : p.Value is float ? "f" : "s" }, { "v", p.Value } });
+			var data = Values.ToDictionary(p => p.Key, p => new Dictionary<string, object> { { "t", p.Value is int ? "i" : "s" }, { "v", p.Value } });
 			File.WriteAllText(file, JsonSerializer.Serialize(data));
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 
-		public static float GetFloat(string key, float defaultValue = 0) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-
 		public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 
 		public static void SetString(string key, string value) { Values[key] = value; }
 
