@@ -10,7 +10,7 @@ using UnityEngine;
 public class Host
 {
 	/// <summary>Game time run after each command, so that taps and scene loads settle.</summary>
-	public const double Settle = 0.1;
+	const double Settle = 0.1;
 
 	public Host()
 	{
@@ -108,7 +108,7 @@ public class Host
 	}
 
 	/// <summary>The active object at a hierarchy path, or else the tappable object whose label reads the text.</summary>
-	public static GameObject Resolve(string target)
+	static GameObject Resolve(string target)
 	{
 		GameObject go = GameObject.Find(target);
 		if (go != null) return go;
@@ -127,7 +127,7 @@ public class Host
 		return Engine.Roots.ToList().SelectMany(r => r.GetComponentsInChildren<UILabel>());
 	}
 
-	public static string PathOf(Transform t)
+	static string PathOf(Transform t)
 	{
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}

@@ -36,9 +36,7 @@ namespace VocabServer
         {
             this.storeFile = Path.GetFullPath(storeFile);
             data = File.Exists(this.storeFile) ? JsonSerializer.Deserialize<StoreData>(File.ReadAllText(this.storeFile), JsonOptions) ?? new StoreData() : new StoreData();
-            string file = Path.Combine(AppContext.BaseDirectory, "schools.json");
-            if (!File.Exists(file)) file = Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location) ?? ".", "schools.json");
-            schools = JsonDocument.Parse(File.ReadAllText(file));
+            schools = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schools.json")));
         }
 
         /// <summary>Listens on 127.0.0.1:port (0 = a free port) and returns the port.</summary>
@@ -76,9 +74,8 @@ namespace VocabServer
                         int c = line.IndexOf(':');
                         if (c > 0) headers[line.Substring(0, c).Trim()] = line.Substring(c + 1).Trim();
                     }
-                    if (headers.TryGetValue("Expect", out string ex) && ex.StartsWith("100", StringComparison.Ordinal))
-                        s.Write(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
-                    byte[] body = ReadBody(s, headers);
+                    byte[] body = new byte[headers.TryGetValue("Content-Length", out string length) ? int.Parse(length) : 0];
+                    s.ReadExactly(body);
                     string answer = Handle(first.Length > 1 ? first[1] : "/", Encoding.UTF8.GetString(body));
                     byte[] payload = Encoding.UTF8.GetBytes(answer ?? "Not Found");
                     string head = "HTTP/1.1 " + (answer != null ? "200 OK" : "404 Not Found") + "\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: "
@@ -90,31 +87,12 @@ namespace VocabServer
             }
         }
 
-        static byte[] ReadBody(Stream s, Dictionary<string, string> headers)
-        {
-            var ms = new MemoryStream();
-            if (headers.TryGetValue("Transfer-Encoding", out string te) && te.Contains("chunked", StringComparison.OrdinalIgnoreCase))
-            {
-                while (true)
-                {
-                    int size = Convert.ToInt32(ReadLine(s).Split(';')[0].Trim(), 16);
-                    if (size == 0) { while (ReadLine(s).Length > 0) { } break; }
-                    Copy(s, ms, size);
-                    ReadLine(s);
-                }
-            }
-            else if (headers.TryGetValue("Content-Length", out string cl)) Copy(s, ms, int.Parse(cl));
-            return ms.ToArray();
-        }
-
         static string ReadLine(Stream s)
         {
             var sb = new StringBuilder();
             for (int b = s.ReadByte(); b >= 0 && b != '\n'; b = s.ReadByte()) if (b != '\r' && sb.Length < 65536) sb.Append((char)b);
             return sb.ToString();
         }
-
-        static void Copy(Stream s, Stream to, int count) { byte[] buf = new byte[count]; s.ReadExactly(buf); to.Write(buf); }
 
         /// <summary>Answers one request; null means 404.</summary>
         string Handle(string target, string body)
