@@ -11,7 +11,7 @@ public class ChoiceBookTests
 		Assert.Equal("ChoiceLevel", game.Scene);
 		Assert.Equal("Book2", PlayerPrefs.GetString("ChoiceBook"));
 		Assert.Equal(2, PlayerPrefs.GetInt("ChoiceBookNum"));
-		Assert.Equal("BOOK 2-Module2 听力完成度达到30%", game.Text("UI Root/Scroll View/Module2/LOCKED/LevelPassLabel1"));
+		Assert.Equal("BOOK 2-Module2 听力完成度达到30%", game.Text("UI Root/Scroll View/Module3/LOCKED/LevelPassLabel1"));
 	}
 
 	[Fact]

@@ -17,7 +17,8 @@ public class ChoiceLevelTests
 		Assert.NotNull(GameObject.Find(Modules + "Module2/LOCKED"));
 		Assert.Equal("0%", game.Text(Modules + "Module1/UNLOCKED/HearingButton/LevelLabel"));
 		Assert.Equal("0", game.Text(Modules + "Module1/UNLOCKED/ScoreLabel/ScorePointsLabel"));
-		Assert.Equal("BOOK 1-Module5 听力完成度达到50%", game.Text(Modules + "Module5/LOCKED/LevelPassLabel2"));
+		Assert.Equal("BOOK 1-Module2 配对完成度达到30%", game.Text(Modules + "Module3/LOCKED/LevelPassLabel1"));
+		Assert.Equal("BOOK 1-Module5 听力完成度达到50%", game.Text(Modules + "Module6/LOCKED/LevelPassLabel2"));
 		Assert.Equal("關卡選單-02", GameObject.Find("UI Root/Camera/BookSprite").GetComponent<UISprite>().spriteName);
 		Assert.Equal(1, PlayerPrefs.GetInt("Book2ModuleLOCKED"));
 	}
@@ -112,21 +113,5 @@ public class ChoiceLevelTests
 		game.Do("tap Book1", "tap BackButton");
 		Assert.Equal("ChoiceBook", game.Scene);
 		Assert.Equal("", PlayerPrefs.GetString("ChoiceBook"));
-	}
-
-	[Fact]
-	public void TapClosesTheUnlockPanelAndItsBackdrop()
-	{
-		Game game = new Game("ChoiceBook");
-		game.Do("tap Book1");
-		UnlockedOver over = GameObject.Find("UI Root/Camera").GetComponent<UnlockedOver>();
-		GameObject panel = over.UnlockedPanel, backdrop = over._BlackBack;
-		panel.SetActive(true);
-		backdrop.SetActive(true);
-		game.Do("wait 1");
-		Assert.True(panel.activeSelf);
-		game.Do("tap");
-		Assert.False(panel.activeSelf || backdrop.activeSelf);
-		Assert.Equal("ChoiceLevel", game.Scene);
 	}
 }

@@ -245,6 +245,9 @@ public class GamesTests
 		Assert.True(Shown(Unlock));
 		Assert.Equal("Module3", game.Text(Unlock + "/Unlocked/LevelLabel"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Book1ModuleLOCKED"));
+		Assert.True(Shown(Unlock + "/BlackBack"));
+		game.Do("tap");
+		Assert.False(Shown(Unlock) || GameObject.Find("UI Root/Camera").GetComponent<UnlockedOver>()._BlackBack.activeSelf);
 
 		game = Play(3, 100, () => { PlayerPrefs.SetInt("Book1ModuleLOCKED", 1); PlayerPrefs.SetString("Book1Module2Pass", "M30P/"); }, "Module2");
 		PassRound(game);

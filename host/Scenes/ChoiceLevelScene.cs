@@ -7,7 +7,7 @@ public static partial class Scenes
 
 	/// <summary>
 	/// Six modules, each an inactive UNLOCKED board (exercise buttons, score and step labels) over a
-	/// LOCKED board holding the pass requirements; Locked opens them, UnlockedOver closes the unlock panel.
+	/// LOCKED board; module m's pass requirements (m = 2..5) stand on the board of module m+1, which they open.
 	/// </summary>
 	public static void ChoiceLevelScene()
 	{
@@ -32,18 +32,15 @@ public static partial class Scenes
 			Build.Button(module + "/UNLOCKED/WordButton");
 			Build.Label(module + "/UNLOCKED/ScoreLabel/ScorePointsLabel", "0");
 			locked.BoardLocked[m - 1] = Build.At(module + "/LOCKED");
-			if (m >= 2 && m <= 5)
+			if (m >= 3)
 			{
-				locked.LevelPassLabel[2 * m - 4] = Build.Label(module + "/LOCKED/LevelPassLabel1");
-				locked.LevelPassLabel[2 * m - 3] = Build.Label(module + "/LOCKED/LevelPassLabel2");
+				locked.LevelPassLabel[2 * m - 6] = Build.Label(module + "/LOCKED/LevelPassLabel1");
+				locked.LevelPassLabel[2 * m - 5] = Build.Label(module + "/LOCKED/LevelPassLabel2");
 			}
 		}
 		locked.BookSprite = Build.At<UISprite>("UI Root/Camera/BookSprite");
 		locked.StoneSprite = Build.At<UISprite>("UI Root/Camera/StoneSprite");
 		locked.PayButton = Build.Button("UI Root/Camera/PayButton");
-		UnlockedOver over = Build.At<UnlockedOver>("UI Root/Camera");
-		over._BlackBack = Build.Hidden("UI Root/Camera/BlackBack");
-		over.UnlockedPanel = Build.Hidden("UI Root/Camera/UnlockedPanel");
 		Build.Button("UI Root/Camera/BackButton", null, Build.At<ChoiceLevel_BackButton>("UI Root"), "BackButton");
 	}
 }

@@ -4,7 +4,8 @@ public static partial class Scenes
 {
 	/// <summary>
 	/// The layout the four games share: the top bar (score, combo, time line, pause), the countdown,
-	/// the explanation with its start button, the pause and end boards, the wrong and unlock panels,
+	/// the explanation with its start button, the pause and end boards, the wrong panel, the unlock
+	/// panel with its backdrop (UnlockedOver hides both on the next tap),
 	/// the sound sources and the prefabs. The game's script sits on UI Root; its inspector fields
 	/// are wired by name, as far as the script has them.
 	/// </summary>
@@ -58,6 +59,9 @@ public static partial class Scenes
 		Wire(game, "UnlockedSprite", unlocked);
 		Wire(game, "UnlockedLevelLabel", Build.Label("UI Root/Camera/UnlockedPanel/Unlocked/LevelLabel"));
 		Wire(game, "UnlockedAudio", Build.At<AudioSource>("UI Root/Camera/UnlockedPanel/UnlockedAudio"));
+		UnlockedOver over = Build.At<UnlockedOver>("UI Root/Camera");
+		over.UnlockedPanel = Build.At("UI Root/Camera/UnlockedPanel");
+		over._BlackBack = Build.At("UI Root/Camera/UnlockedPanel/BlackBack");
 
 		Build.At<AudioSource>("SoundSource");
 		Build.At<AudioSource>("ButtonSource");
