@@ -306,7 +306,7 @@ public class HttpDataAPI : MonoBehaviour
             {
                 PlayerPrefs.SetString("HowManyBook", TempUserJsonSaveData.ProgressData.BOOK);
                 PlayerPrefs.SetString("PlayerID", TempUserJsonSaveData.ProgressData.ID);
-                PlayerPrefs.SetString("PlayerName", TempUserJsonSaveData.ProgressData.Name);
+                PlayerPrefs.SetString("PlayerName", Encode(TempUserJsonSaveData.ProgressData.Name));
                 PlayerPrefs.SetString("Book" + TempUserJsonSaveData.ProgressData.BOOK + "Module" + TempUserJsonSaveData.ProgressData.Module, TempUserJsonSaveData.ProgressData.Module);
 
 

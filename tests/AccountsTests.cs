@@ -89,6 +89,7 @@ public class AccountsTests : IDisposable
 		Assert.Equal("登入成功", loading.text);
 		Assert.Equal("SeconedMenu", game.Scene);
 		Assert.Equal("张三", game.Text(Ui + "IDLabel"));
+		Assert.Equal(@"\u5F20\u4E09", PlayerPrefs.GetString("PlayerName"));
 	}
 
 	[Fact]

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
@@ -129,7 +130,7 @@ namespace VocabServer
                         return data.Accounts.TryGetValue(Get("ID"), out Account a) && a.Password == Get("PID") ? "Success" : "Failure";
                     case "lv/appdata.aspx":
                         if (Get("Type") == "2")
-                            return data.Progress.TryGetValue(Get("ID"), out string text) && text.Length > 0 ? text : "NO";
+                            return data.Progress.TryGetValue(Get("ID"), out string text) && text.Length > 0 ? PlainName(text) : "NO";
                         if (Get("Type") != "1") return null;
                         string form = FormField(body, "postData");
                         if (form == null || Get("ID").Length == 0) return "Failure";
@@ -186,6 +187,14 @@ namespace VocabServer
         /// <summary>Turns HttpDataAPI.Encode's \uXXXX form back into plain text.</summary>
         static string Unicode(string s) =>
             Regex.Replace(s, @"\\u([0-9A-Fa-f]{4})", m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
+
+        /// <summary>The saved progress with ProgressData.Name as plain text, as the server keeps names.</summary>
+        static string PlainName(string text)
+        {
+            JsonNode doc = JsonNode.Parse(text);
+            if (doc?["ProgressData"]?["Name"] is JsonValue name) doc["ProgressData"]["Name"] = Unicode(name.GetValue<string>());
+            return doc.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+        }
 
         void Save()
         {
