@@ -192,7 +192,7 @@ namespace VocabServer
         static string PlainName(string text)
         {
             JsonNode doc = JsonNode.Parse(text);
-            if (doc?["ProgressData"]?["Name"] is JsonValue name) doc["ProgressData"]["Name"] = Unicode(name.GetValue<string>());
+            if (doc?["ProgressData"]?["Name"] is JsonValue name) name.ReplaceWith(Unicode(name.GetValue<string>()));
             return doc.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
         }
 
