@@ -68,6 +68,7 @@ public class HttpDataAPI : MonoBehaviour
     public void GetAccountisExist(string _ID)
     {
         ID = desEncryptBase64(_ID);  
+        AccountStatus = string.Empty;
         StartCoroutine("WWWGetAccountisExist");
     }
     IEnumerator WWWGetAccountisExist()
@@ -213,6 +214,7 @@ public class HttpDataAPI : MonoBehaviour
         }
         else if(www.text.Contains("Failure"))
         {
+            PlayerPrefs.SetString("PlayerID", string.Empty);
             _LoadingLabel.text = "登入失败";
             yield return new WaitForSeconds(0.5f);
             _LoadingPanel.SetActive(false);
@@ -304,17 +306,17 @@ public class HttpDataAPI : MonoBehaviour
             PlayerPrefs.SetString("PlayerDataIMEI", TempUserJsonSaveData.ProgressData.IMEI);
             if (PlayerPrefs.GetString("PlayerDataIMEI") == PlayerPrefs.GetString("PlayerIMEI") || PlayerPrefs.GetString("PlayerDataIMEI") == string.Empty)
             {
-                PlayerPrefs.SetString("HowManyBook", TempUserJsonSaveData.ProgressData.BOOK);
+                PlayerPrefs.SetInt("HowManyBook", int.Parse(TempUserJsonSaveData.ProgressData.BOOK));
                 PlayerPrefs.SetString("PlayerID", TempUserJsonSaveData.ProgressData.ID);
                 PlayerPrefs.SetString("PlayerName", Encode(TempUserJsonSaveData.ProgressData.Name));
                 PlayerPrefs.SetString("Book" + TempUserJsonSaveData.ProgressData.BOOK + "Module" + TempUserJsonSaveData.ProgressData.Module, TempUserJsonSaveData.ProgressData.Module);
 
 
 
-                PlayerPrefs.SetString("Book" + PlayerPrefs.GetString("HowManyBook") + "ModuleLOCKEDMemeroyCurrentUnlockedPercent", TempUserJsonSaveData.ProgressData.Memeroy);
-                PlayerPrefs.SetString("Book" + PlayerPrefs.GetString("HowManyBook") + "ModuleLOCKEDChoiceCurrentUnlockedPercent", TempUserJsonSaveData.ProgressData.Choice);
-                PlayerPrefs.SetString("Book" + PlayerPrefs.GetString("HowManyBook") + "ModuleLOCKEDHearingCurrentUnlockedPercent", TempUserJsonSaveData.ProgressData.Hearing);
-                PlayerPrefs.SetString("Book" + PlayerPrefs.GetString("HowManyBook") + "ModuleLOCKEDSequenceCurrentUnlockedPercent", TempUserJsonSaveData.ProgressData.Sequence);
+                PlayerPrefs.SetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDMemeroyCurrentUnlockedPercent", int.Parse(TempUserJsonSaveData.ProgressData.Memeroy));
+                PlayerPrefs.SetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDChoiceCurrentUnlockedPercent", int.Parse(TempUserJsonSaveData.ProgressData.Choice));
+                PlayerPrefs.SetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDHearingCurrentUnlockedPercent", int.Parse(TempUserJsonSaveData.ProgressData.Hearing));
+                PlayerPrefs.SetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDSequenceCurrentUnlockedPercent", int.Parse(TempUserJsonSaveData.ProgressData.Sequence));
                 PlayerPrefs.SetString("PlayerTotalScore", TempUserJsonSaveData.ProgressData.SCORE);
                 if (TempUserJsonSaveData.ProgressData.Book1Module == null)
                 {
@@ -369,6 +371,7 @@ public class HttpDataAPI : MonoBehaviour
                             switch (i)
                             {
                                 case 0:
+                                    PlayerPrefs.SetString("Book" + q + "Module" + p + "Pass", string.Empty);
                                     for (int j = 1; j <= PlayerPrefs.GetInt("Book" + q + "Module" + p + "HearingCurrentUnlockedPercent"); j++)
                                     {
                                         PlayerPrefs.SetString("Book" + q + "Module" + p + "Pass", PlayerPrefs.GetString("Book" + q + "Module" + p + "Pass") + "H" + j * 10 + "P/");
@@ -455,7 +458,7 @@ public class HttpDataAPI : MonoBehaviour
         _UserProgressData.ID = PlayerPrefs.GetString("PlayerID");
         _UserProgressData.IMEI = PlayerPrefs.GetString("PlayerIMEI");
         _UserProgressData.Name = PlayerPrefs.GetString("PlayerName");
-        _UserProgressData.Module = PlayerPrefs.GetString("Book" + PlayerPrefs.GetString("HowManyBook") + "ModuleLOCKED");
+        _UserProgressData.Module = PlayerPrefs.GetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKED").ToString();
         _UserProgressData.Memeroy = PlayerPrefs.GetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDMemeroyCurrentUnlockedPercent").ToString();
         _UserProgressData.Choice = PlayerPrefs.GetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDChoiceCurrentUnlockedPercent").ToString();
         _UserProgressData.Hearing = PlayerPrefs.GetInt("Book" + PlayerPrefs.GetInt("HowManyBook") + "ModuleLOCKEDHearingCurrentUnlockedPercent").ToString();
@@ -582,8 +585,8 @@ public class HttpDataAPI : MonoBehaviour
                 {
                     PublicLoadingPanel.GetComponentInChildren<UILabel>().text = "资料传输失败";
                     StartCoroutine("LoadingPanelTimer");
-                    UpdateEvent.OnUpdateEvent -= new UpdateEvent.MainEventHandler(UpdateSaveData);
                 }
+                UpdateEvent.OnUpdateEvent -= new UpdateEvent.MainEventHandler(UpdateSaveData);
             }
             if (isDebugLog)
             {
@@ -644,7 +647,7 @@ public class HttpDataAPI : MonoBehaviour
                 _UIPopupList.items.Add(Decode(Province[i]));
             }
         }
-        if (SplitWWWText.Length >= 0 && SplitWWWText[0].Contains("null") != true)
+        if (SplitWWWText.Length > 1 && SplitWWWText[0].Contains("null") != true)
         {
             _UIPopupList.selection = Decode(Province[0]);
         }
@@ -677,7 +680,7 @@ public class HttpDataAPI : MonoBehaviour
                 _UIPopupList.items.Add(Decode(City[i]));
             }
         }
-        if (SplitWWWText.Length >= 0 && SplitWWWText[0].Contains("null") != true)
+        if (SplitWWWText.Length > 1 && SplitWWWText[0].Contains("null") != true)
         {
             _UIPopupList.selection = Decode(City[0]);
         }
@@ -713,7 +716,7 @@ public class HttpDataAPI : MonoBehaviour
                 _UIPopupList.items.Add(Decode(School[i]));
             }
         }
-        if (SplitWWWText.Length >= 0 && SplitWWWText[0].Contains("null") != true)
+        if (SplitWWWText.Length > 1 && SplitWWWText[0].Contains("null") != true)
         {
             _UIPopupList.selection = Decode(School[0]);
         }
@@ -750,7 +753,7 @@ public class HttpDataAPI : MonoBehaviour
                 _UIPopupList.items.Add(Decode(Class[i]));
             }
         }
-        if (SplitWWWText.Length >= 0 && SplitWWWText[0].Contains("null") != true)
+        if (SplitWWWText.Length > 1 && SplitWWWText[0].Contains("null") != true)
         {
             _UIPopupList.selection = Decode(Class[0]);
         }
@@ -787,7 +790,7 @@ public class HttpDataAPI : MonoBehaviour
                 _UIPopupList.items.Add(Decode(PDLIST[i]));
             }
         }
-        if (SplitWWWText.Length >= 0 && SplitWWWText[0].Contains("null") != true)
+        if (SplitWWWText.Length > 1 && SplitWWWText[0].Contains("null") != true)
         {
             _UIPopupList.selection = Decode(PDLIST[0]);
         }

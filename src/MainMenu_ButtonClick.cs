@@ -216,10 +216,10 @@ public class MainMenu_ButtonClick : MonoBehaviour {
             InputIDLabel.GetComponent<BoxCollider>().enabled = false;
             InputPassWordLabel.GetComponent<BoxCollider>().enabled = false;
 			HttpDataAPI.Instance.GetAccountisExist(SignIDLabel.text);
+			StartCoroutine("CreateTimer");
 		}
         
 
-        StartCoroutine("CreateTimer");
 
 
 
@@ -242,6 +242,10 @@ public class MainMenu_ButtonClick : MonoBehaviour {
                 ButtonIn.GetComponent<BoxCollider>().enabled = true;
                 ButtonSignUp.GetComponent<BoxCollider>().enabled = true;
 			HttpDataAPI.Instance.CreatAccount (SignIDLabel.text, PassWord, SignNameLabel.text, SignSchoolLabel.text, SignClassLabel.text, SignChildrenClassLabel.text,LoadingLabel,LoadingPanel, PlayerPrefs.GetString("PlayerIMEI"));
+			break;
+		default:
+			LoadingLabel.text = "注册失败";
+			StartCoroutine("PanelClose");
 			break;
 		}
 

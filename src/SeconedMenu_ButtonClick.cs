@@ -184,10 +184,7 @@ public class SeconedMenu_ButtonClick : MonoBehaviour
 		_UserProgressData.ID = PlayerPrefs.GetString("PlayerID");
 		_UserProgressData.IMEI = PlayerPrefs.GetString("PlayerIMEI");
 		_UserProgressData.Name = PlayerPrefs.GetString("PlayerName");
-		// Reads "HowManyBook" as a string, while the lines below read the same key with GetInt.
-		// PlayerPrefs returns the default for a key read as the wrong type, so one of these two
-		// forms yields the empty or zero value.
-		_UserProgressData.Module=PlayerPrefs.GetString("Book"+PlayerPrefs.GetString("HowManyBook")+"ModuleLOCKED");
+		_UserProgressData.Module=PlayerPrefs.GetInt("Book"+PlayerPrefs.GetInt("HowManyBook")+"ModuleLOCKED").ToString();
 		_UserProgressData.Memeroy = PlayerPrefs.GetInt("Book"+PlayerPrefs.GetInt("HowManyBook")+"ModuleLOCKEDMemeroyCurrentUnlockedPercent").ToString();
 		_UserProgressData.Choice = PlayerPrefs.GetInt("Book"+PlayerPrefs.GetInt("HowManyBook")+"ModuleLOCKEDChoiceCurrentUnlockedPercent").ToString();
 		_UserProgressData.Hearing = PlayerPrefs.GetInt("Book"+PlayerPrefs.GetInt("HowManyBook")+"ModuleLOCKEDHearingCurrentUnlockedPercent").ToString();

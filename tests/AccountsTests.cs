@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,10 +28,11 @@ public class AccountsTests : IDisposable
 		Environment.SetEnvironmentVariable("IMEI", null);
 	}
 
-	static Game SignUp(string id, string password, string name)
+	/// <param name="wait">How long to wait after 确定: the full sign-up takes about 6 s, the ID check 1 s.</param>
+	static Game SignUp(string id, string password, string name, double wait = 6)
 	{
 		Game game = new Game("MainMenu");
-		game.Do("wait 2", "tap 注册", "type SignIDLabel " + id, "type SignPassWordLabel " + password, "type SignNameLabel " + name, "tap 确定", "wait 6");
+		game.Do("wait 2", "tap 注册", "type SignIDLabel " + id, "type SignPassWordLabel " + password, "type SignNameLabel " + name, "tap 确定", "wait " + wait);
 		return game;
 	}
 
@@ -81,6 +83,20 @@ public class AccountsTests : IDisposable
 	}
 
 	[Fact]
+	public void SignUpGivesUpWhenTheServerCannotBeReached()
+	{
+		Game game = SignUp("alice", "pw1", "张三", 1);
+		server.Stop();
+		game.Do("wait 5");
+		Assert.Null(typeof(UpdateEvent).GetField("OnUpdateEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+
+		game = SignUp("bob", "pw1", "李四", 1);
+		Assert.Equal("注册失败", game.Text(Ui + "LoadingPanel/LoadingLabel"));
+		game.Do("wait 1.5");
+		Assert.Null(GameObject.Find(Ui + "LoadingPanel"));
+	}
+
+	[Fact]
 	public void LoginRestoresTheSaveAndOpensThePlayerMenu()
 	{
 		SignUp("alice", "pw1", "张三");
@@ -102,6 +118,7 @@ public class AccountsTests : IDisposable
 		game.Do("wait 1.5");
 		Assert.Equal("登入失败", Login(game, "nobody", "pw1").text);
 		Assert.Equal("登入失败", Login(game, "alice", "wrong").text);
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("PlayerID"));
 		Assert.Equal("MainMenu", game.Scene);
 	}
 
@@ -122,7 +139,7 @@ public class AccountsTests : IDisposable
 		Game b = new Game("MainMenu");
 		Login(b, "alice", "pw1");
 		Assert.Contains("No imei login", b.Log);
-		Assert.Contains("\"IMEI\":\"DEV-B\"", b.Log);
+		Assert.Matches("\"IMEI\":\"DEV-B\",\"Name\":\"[^\"]*\",\"Module\":\"0\"", b.Log);
 		Assert.Equal("SeconedMenu", b.Scene);
 
 		Environment.SetEnvironmentVariable("IMEI", "DEV-A");
@@ -141,6 +158,9 @@ public class AccountsTests : IDisposable
 		Assert.Equal("SeconedMenu", game.Scene);
 	}
 
+	/// <summary>The book, its open modules and the book's steps as the upload carries them.</summary>
+	const string Uploaded = "\"BOOK\":\"2\",\"ID\":\"alice\",\"IMEI\":\"DEV-A\",\"Name\":\"\\\\u5F20\\\\u4E09\",\"Module\":\"2\",\"Memeroy\":\"3\"";
+
 	[Fact]
 	public void LoginRestoresScoresStepsAndPaidBooksFromTheSave()
 	{
@@ -149,7 +169,11 @@ public class AccountsTests : IDisposable
 		PlayerPrefs.SetInt("Book1Module1100ChoiceBestScore", 125);
 		PlayerPrefs.SetInt("Book1Module1MemeroyCurrentUnlockedPercent", 3);
 		PlayerPrefs.SetInt("PayBook1", 1);
+		PlayerPrefs.SetInt("HowManyBook", 2);
+		PlayerPrefs.SetInt("Book2ModuleLOCKED", 2);
+		PlayerPrefs.SetInt("Book2ModuleLOCKEDMemeroyCurrentUnlockedPercent", 3);
 		game.Do("tap 返回");
+		Assert.Contains(Uploaded, game.Log);
 		Assert.Equal("MainMenu", game.Scene);
 
 		game = new Game("MainMenu");
@@ -161,6 +185,9 @@ public class AccountsTests : IDisposable
 		Assert.Equal("M10P/M20P/M30P/", PlayerPrefs.GetString("Book1Module1Pass"));
 		Assert.Equal("255", game.Text(Ui + "TotalScoreLabel"));
 		Assert.Equal("0.99%", game.Text(Ui + "EnergyMemeroyLabel"));
+		int before = game.Log.Length;
+		game.Do("tap 排行榜");
+		Assert.Contains(Uploaded, game.Log.Substring(before));
 	}
 
 	[Fact]
