@@ -423,170 +423,120 @@ public class Word_ButtonClick : MonoBehaviour {
             POS2.SetActive(false);
             POS3.SetActive(false);
 
-            // The entry at index 0 skips the next-entry comparison and keeps its own examples.
-            if (ButtonID != 0)
+            Pos1Label.fontSize = 60;
+            Pos2Label.fontSize = 60;
+            // Two parts of speech. POS1 shows the next entry and POS2 shows this entry. The
+            // meanings and examples are filled from the next entry, and SoundAdd 14 matches
+            // that.
+            if (_ExamJsonWord.ExamData[ButtonID].English == _ExamJsonWord.ExamData[ButtonID+1].English)
             {
-                Pos1Label.fontSize = 60;
-                Pos2Label.fontSize = 60;
-                // Two parts of speech. POS1 shows the next entry and POS2 shows this entry. The
-                // meanings and examples are filled from the next entry, and SoundAdd 14 matches
-                // that.
-                if (_ExamJsonWord.ExamData[ButtonID].English == _ExamJsonWord.ExamData[ButtonID+1].English)
+                SoundAdd = 14;
+                POS2.SetActive(true);
+
+                Pos2Label.text = _ExamJsonWord.ExamData[ButtonID].Speech;
+                Pos1Label.text = _ExamJsonWord.ExamData[ButtonID+1].Speech;
+               
+
+                // Sprite by part of speech: v. is e_type01, n. is e_type04, adj. is e_type03,
+                // adv. is e_type02. Any other value sets e_type01 on the label's sprite.
+                switch (_ExamJsonWord.ExamData[ButtonID + 1].Speech)
                 {
-                    SoundAdd = 14;
-                    POS2.SetActive(true);
-
-                    Pos2Label.text = _ExamJsonWord.ExamData[ButtonID].Speech;
-                    Pos1Label.text = _ExamJsonWord.ExamData[ButtonID+1].Speech;
-                   
-
-                    // Sprite by part of speech: v. is e_type01, n. is e_type04, adj. is e_type03,
-                    // adv. is e_type02. Any other value sets e_type01 on the label's sprite.
-                    switch (_ExamJsonWord.ExamData[ButtonID + 1].Speech)
-                    {
-                        case "v.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type01";
-                            break;
-                        case "n.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type04";
-                            break;
-                        case "adj.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type03";
-                            break;
-                        case "adv.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type02";
-                            break;
-                        default:
-                            Pos1Sprite.spriteName = "e_type01";
-                            break;
-                    }
-                    switch (_ExamJsonWord.ExamData[ButtonID].Speech)
-                    {
-                        case "v.":
-                            POS2.GetComponent<UISprite>().spriteName = "e_type01";
-                            break;
-                        case "n.":
-                            POS2.GetComponent<UISprite>().spriteName = "e_type04";
-                            break;
-                        case "adj.":
-                            POS2.GetComponent<UISprite>().spriteName = "e_type03";
-                            break;
-                        case "adv.":
-                            POS2.GetComponent<UISprite>().spriteName = "e_type02";
-                            break;
-                        default:
-                            Pos2Sprite.spriteName = "e_type01";
-                            break;
-                    }
-                    // Saves the base sprite names. A name with "a" added is the unselected look,
-                    // and ChangePos switches between the two.
-                    pos1SpriteName = POS1.GetComponent<UISprite>().spriteName;
-                    pos2SpriteName = POS2.GetComponent<UISprite>().spriteName;
-                    // POS2 starts unselected, since the card shows POS1's content.
-                    Pos2Sprite.spriteName = pos2SpriteName + "a";
-                    // UIButton is added here only and removed again when a single-part-of-speech
-                    // word is opened or on BackButton.
-                    POS2.AddComponent<UIButton>();
-                    POS1.AddComponent<UIButton>();
-                    UIEventListener.Get(POS1).onClick = ChangePos;
-                    UIEventListener.Get(POS2).onClick = ChangePos;
-
-                    WordNameCH[0].text = _ExamJsonWord.ExamData[ButtonID+1].Chinese1;
-                    WordNameCH[1].text = _ExamJsonWord.ExamData[ButtonID+1].Chinese2;
-                    WordNameCH[2].text = _ExamJsonWord.ExamData[ButtonID+1].Chinese3; 
-
-                    Example[0].text = _ExamJsonWord.ExamData[ButtonID + 1].Example1 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example1CH;
-                    Example[1].text = _ExamJsonWord.ExamData[ButtonID + 1].Example2 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example2CH;
-                    Example[2].text = _ExamJsonWord.ExamData[ButtonID + 1].Example3 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example3CH;
-                    Example[3].text = _ExamJsonWord.ExamData[ButtonID + 1].Example4 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example4CH;
-                    Example[4].text = _ExamJsonWord.ExamData[ButtonID + 1].Example5 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example5CH;
-                    Example[5].text = _ExamJsonWord.ExamData[ButtonID + 1].Example6 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example6CH;
-                    exampleTemp[0] = _ExamJsonWord.ExamData[ButtonID + 1].Example1;
-                    exampleTemp[1] = _ExamJsonWord.ExamData[ButtonID + 1].Example2;
-                    exampleTemp[2] = _ExamJsonWord.ExamData[ButtonID + 1].Example3;
-                    exampleTemp[3] = _ExamJsonWord.ExamData[ButtonID + 1].Example4;
-                    exampleTemp[4] = _ExamJsonWord.ExamData[ButtonID + 1].Example5;
-                    exampleTemp[5] = _ExamJsonWord.ExamData[ButtonID + 1].Example6;
-                    wordTemp[0] = _ExamJsonWord.ExamData[ButtonID + 1].Chinese1;
-                    wordTemp[1] = _ExamJsonWord.ExamData[ButtonID + 1].Chinese2;
-                    wordTemp[2] = _ExamJsonWord.ExamData[ButtonID + 1].Chinese3; 
+                    case "v.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type01";
+                        break;
+                    case "n.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type04";
+                        break;
+                    case "adj.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type03";
+                        break;
+                    case "adv.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type02";
+                        break;
+                    default:
+                        Pos1Sprite.spriteName = "e_type01";
+                        break;
                 }
-                else
+                switch (_ExamJsonWord.ExamData[ButtonID].Speech)
                 {
-                    // Single part of speech. Switching buttons left over from a previous card are
-                    // removed, so the tab cannot be clicked.
-                    SoundAdd = 0;
-                    Destroy(POS1.GetComponent<UIButton>());
-                    Destroy(POS2.GetComponent<UIButton>());
-                    Destroy(POS3.GetComponent<UIButton>());
-                    POS2.SetActive(false);
-                    Pos1Label.text = _ExamJsonWord.ExamData[ButtonID].Speech;
-                    switch (_ExamJsonWord.ExamData[ButtonID].Speech)
-                    {
-                        case "v.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type01";
-                            break;
-                        case "n.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type04";
-                            break;
-                        case "adj.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type03";
-                            break;
-                        case "adv.":
-                            POS1.GetComponent<UISprite>().spriteName = "e_type02";
-                            break;
-                        default:
-                            Pos1Sprite.spriteName = "e_type01";
-                            break;
-                    }
-                    exampleTemp[0] = _ExamJsonWord.ExamData[ButtonID].Example1;
-                    exampleTemp[1] = _ExamJsonWord.ExamData[ButtonID].Example2;
-                    exampleTemp[2] = _ExamJsonWord.ExamData[ButtonID].Example3;
-                    exampleTemp[3] = _ExamJsonWord.ExamData[ButtonID].Example4;
-                    exampleTemp[4] = _ExamJsonWord.ExamData[ButtonID].Example5;
-                    exampleTemp[5] = _ExamJsonWord.ExamData[ButtonID].Example6;
-                    wordTemp[0] = _ExamJsonWord.ExamData[ButtonID].Chinese1;
-                    wordTemp[1] = _ExamJsonWord.ExamData[ButtonID].Chinese2;
-                    wordTemp[2] = _ExamJsonWord.ExamData[ButtonID].Chinese3;
-                    pos1SpriteName = Pos1Sprite.spriteName;
-
+                    case "v.":
+                        POS2.GetComponent<UISprite>().spriteName = "e_type01";
+                        break;
+                    case "n.":
+                        POS2.GetComponent<UISprite>().spriteName = "e_type04";
+                        break;
+                    case "adj.":
+                        POS2.GetComponent<UISprite>().spriteName = "e_type03";
+                        break;
+                    case "adv.":
+                        POS2.GetComponent<UISprite>().spriteName = "e_type02";
+                        break;
+                    default:
+                        Pos2Sprite.spriteName = "e_type01";
+                        break;
                 }
+                // Saves the base sprite names. A name with "a" added is the unselected look,
+                // and ChangePos switches between the two.
+                pos1SpriteName = POS1.GetComponent<UISprite>().spriteName;
+                pos2SpriteName = POS2.GetComponent<UISprite>().spriteName;
+                // POS2 starts unselected, since the card shows POS1's content.
+                Pos2Sprite.spriteName = pos2SpriteName + "a";
+                // UIButton is added here only and removed again when a single-part-of-speech
+                // word is opened or on BackButton.
+                POS2.AddComponent<UIButton>();
+                POS1.AddComponent<UIButton>();
+                UIEventListener.Get(POS1).onClick = ChangePos;
+                UIEventListener.Get(POS2).onClick = ChangePos;
 
-                // The guard on Count - 2 keeps ButtonID + 2 inside the list before the third entry
-                // is compared.
-                if (ButtonID < _ExamJsonWord.ExamData.Count - 2 && _ExamJsonWord.ExamData[ButtonID].English == _ExamJsonWord.ExamData[ButtonID + 2].English)
-                {
-                    POS3.SetActive(true);
-                    Pos3Label.text = _ExamJsonWord.ExamData[ButtonID + 2].Speech;
+                WordNameCH[0].text = _ExamJsonWord.ExamData[ButtonID+1].Chinese1;
+                WordNameCH[1].text = _ExamJsonWord.ExamData[ButtonID+1].Chinese2;
+                WordNameCH[2].text = _ExamJsonWord.ExamData[ButtonID+1].Chinese3; 
 
-                    switch (_ExamJsonWord.ExamData[ButtonID + 2].Speech)
-                    {
-                        case "v.":
-                            Pos3Sprite.spriteName = "e_type01";
-                            break;
-                        case "n.":
-                            Pos3Sprite.spriteName = "e_type04";
-                            break;
-                        case "adj.":
-                            Pos3Sprite.spriteName = "e_type03";
-                            break;
-                        case "adv.":
-                            Pos3Sprite.spriteName = "e_type02";
-                            break;
-                        default:
-                            Pos3Sprite.spriteName = "e_type01";
-                            break;
-                    }
-                    pos3SpriteName = Pos3Sprite.spriteName;
-                    // POS3 starts unselected, like POS2.
-                    Pos3Sprite.spriteName = pos3SpriteName + "a";
-                    POS3.AddComponent<UIButton>();
-                    UIEventListener.Get(POS3).onClick = ChangePos;
-
-                }
+                Example[0].text = _ExamJsonWord.ExamData[ButtonID + 1].Example1 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example1CH;
+                Example[1].text = _ExamJsonWord.ExamData[ButtonID + 1].Example2 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example2CH;
+                Example[2].text = _ExamJsonWord.ExamData[ButtonID + 1].Example3 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example3CH;
+                Example[3].text = _ExamJsonWord.ExamData[ButtonID + 1].Example4 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example4CH;
+                Example[4].text = _ExamJsonWord.ExamData[ButtonID + 1].Example5 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example5CH;
+                Example[5].text = _ExamJsonWord.ExamData[ButtonID + 1].Example6 + "\n\n" + _ExamJsonWord.ExamData[ButtonID + 1].Example6CH;
+                exampleTemp[0] = _ExamJsonWord.ExamData[ButtonID + 1].Example1;
+                exampleTemp[1] = _ExamJsonWord.ExamData[ButtonID + 1].Example2;
+                exampleTemp[2] = _ExamJsonWord.ExamData[ButtonID + 1].Example3;
+                exampleTemp[3] = _ExamJsonWord.ExamData[ButtonID + 1].Example4;
+                exampleTemp[4] = _ExamJsonWord.ExamData[ButtonID + 1].Example5;
+                exampleTemp[5] = _ExamJsonWord.ExamData[ButtonID + 1].Example6;
+                wordTemp[0] = _ExamJsonWord.ExamData[ButtonID + 1].Chinese1;
+                wordTemp[1] = _ExamJsonWord.ExamData[ButtonID + 1].Chinese2;
+                wordTemp[2] = _ExamJsonWord.ExamData[ButtonID + 1].Chinese3; 
             }
             else
             {
+                // Single part of speech. Switching buttons left over from a previous card are
+                // removed, so the tab cannot be clicked.
+                SoundAdd = 0;
+                Destroy(POS1.GetComponent<UIButton>());
+                Destroy(POS2.GetComponent<UIButton>());
+                Destroy(POS3.GetComponent<UIButton>());
+                UIEventListener.Get(POS1).onClick = null;
+                POS2.SetActive(false);
+                Pos1Label.text = _ExamJsonWord.ExamData[ButtonID].Speech;
+                switch (_ExamJsonWord.ExamData[ButtonID].Speech)
+                {
+                    case "v.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type01";
+                        break;
+                    case "n.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type04";
+                        break;
+                    case "adj.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type03";
+                        break;
+                    case "adv.":
+                        POS1.GetComponent<UISprite>().spriteName = "e_type02";
+                        break;
+                    default:
+                        Pos1Sprite.spriteName = "e_type01";
+                        break;
+                }
                 exampleTemp[0] = _ExamJsonWord.ExamData[ButtonID].Example1;
                 exampleTemp[1] = _ExamJsonWord.ExamData[ButtonID].Example2;
                 exampleTemp[2] = _ExamJsonWord.ExamData[ButtonID].Example3;
@@ -596,9 +546,41 @@ public class Word_ButtonClick : MonoBehaviour {
                 wordTemp[0] = _ExamJsonWord.ExamData[ButtonID].Chinese1;
                 wordTemp[1] = _ExamJsonWord.ExamData[ButtonID].Chinese2;
                 wordTemp[2] = _ExamJsonWord.ExamData[ButtonID].Chinese3;
-                SoundAdd = 0;
-                Debug.Log("A");
                 pos1SpriteName = Pos1Sprite.spriteName;
+
+            }
+
+            // The guard on Count - 2 keeps ButtonID + 2 inside the list before the third entry
+            // is compared.
+            if (ButtonID < _ExamJsonWord.ExamData.Count - 2 && _ExamJsonWord.ExamData[ButtonID].English == _ExamJsonWord.ExamData[ButtonID + 2].English)
+            {
+                POS3.SetActive(true);
+                Pos3Label.text = _ExamJsonWord.ExamData[ButtonID + 2].Speech;
+
+                switch (_ExamJsonWord.ExamData[ButtonID + 2].Speech)
+                {
+                    case "v.":
+                        Pos3Sprite.spriteName = "e_type01";
+                        break;
+                    case "n.":
+                        Pos3Sprite.spriteName = "e_type04";
+                        break;
+                    case "adj.":
+                        Pos3Sprite.spriteName = "e_type03";
+                        break;
+                    case "adv.":
+                        Pos3Sprite.spriteName = "e_type02";
+                        break;
+                    default:
+                        Pos3Sprite.spriteName = "e_type01";
+                        break;
+                }
+                pos3SpriteName = Pos3Sprite.spriteName;
+                // POS3 starts unselected, like POS2.
+                Pos3Sprite.spriteName = pos3SpriteName + "a";
+                POS3.AddComponent<UIButton>();
+                UIEventListener.Get(POS3).onClick = ChangePos;
+
             }
         }
         else
@@ -607,7 +589,9 @@ public class Word_ButtonClick : MonoBehaviour {
             Destroy(POS1.GetComponent<UIButton>());
             Destroy(POS2.GetComponent<UIButton>());
             Destroy(POS3.GetComponent<UIButton>());
+            UIEventListener.Get(POS1).onClick = null;
             POS2.SetActive(false);
+            POS3.SetActive(false);
             Pos1Label.text = _ExamJsonWord.ExamData[ButtonID].Speech; 
             switch (_ExamJsonWord.ExamData[ButtonID].Speech)
             {
@@ -681,6 +665,10 @@ public class Word_ButtonClick : MonoBehaviour {
             // Sprite from the word level. Level 2 gives "人物介面-39".
             WordLevel.GetComponent<UISprite>().spriteName = "人物介面-" + (int.Parse(_ExamJsonWord.ExamData[ButtonID].WordLevel) + 37);
         }
+        else
+        {
+            WordLevel.SetActive(false);
+        }
 
 
         // 判斷黏貼玩的按鈕改不改變成空白字體
@@ -716,6 +704,8 @@ public class Word_ButtonClick : MonoBehaviour {
         SoundButton.SetActive(true);
         SoundButton1.SetActive(true);
         POS1.SetActive(true);
+        // Choice cards use two tabs at most.
+        POS3.SetActive(false);
         Pos1Label.transform.localPosition = new Vector3(0.4f, 0.2f, 0f);
         Pos1Label.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
         KKPhonetic.gameObject.active = true;
@@ -838,19 +828,19 @@ public class Word_ButtonClick : MonoBehaviour {
                 switch (_ExamJsonChoice.ExamData[ButtonID].Speech)
                 {
                     case "v.":
-                        POS2.GetComponent<UISprite>().spriteName = "e_type01";
+                        POS1.GetComponent<UISprite>().spriteName = "e_type01";
                         break;
                     case "n.":
-                        POS2.GetComponent<UISprite>().spriteName = "e_type04";
+                        POS1.GetComponent<UISprite>().spriteName = "e_type04";
                         break;
                     case "adj.":
-                        POS2.GetComponent<UISprite>().spriteName = "e_type03";
+                        POS1.GetComponent<UISprite>().spriteName = "e_type03";
                         break;
                     case "adv.":
-                        POS2.GetComponent<UISprite>().spriteName = "e_type02";
+                        POS1.GetComponent<UISprite>().spriteName = "e_type02";
                         break;
                     default:
-                        Pos2Sprite.spriteName = "e_type01";
+                        Pos1Sprite.spriteName = "e_type01";
                         break;
                 }
                 POS2.AddComponent<UIButton>();
@@ -867,6 +857,7 @@ public class Word_ButtonClick : MonoBehaviour {
                 Destroy(POS1.GetComponent<UIButton>());
                 Destroy(POS2.GetComponent<UIButton>());
                 Destroy(POS3.GetComponent<UIButton>());
+                UIEventListener.Get(POS1).onClick = null;
                 POS2.SetActive(false);
                 Pos1Label.text = _ExamJsonChoice.ExamData[ButtonID].Speech;
                 switch (_ExamJsonChoice.ExamData[ButtonID].Speech)
@@ -896,6 +887,7 @@ public class Word_ButtonClick : MonoBehaviour {
             Destroy(POS1.GetComponent<UIButton>());
             Destroy(POS2.GetComponent<UIButton>());
             Destroy(POS3.GetComponent<UIButton>());
+            UIEventListener.Get(POS1).onClick = null;
             POS2.SetActive(false);
             Pos1Label.text = _ExamJsonChoice.ExamData[ButtonID].Speech;
             switch (_ExamJsonChoice.ExamData[ButtonID].Speech)
@@ -1071,6 +1063,8 @@ public class Word_ButtonClick : MonoBehaviour {
     /// </summary>
     void ChangePos(GameObject go)
     {
+        // The entries come from the list the open card belongs to, the word list or the choice list.
+        ExamJson _ExamJsonWord = WordORChoice == "Word" ? this._ExamJsonWord : _ExamJsonChoice;
         string sendText = string.Empty;
         // The tab objects must be named "1", "2" and "3".
         switch (go.name)

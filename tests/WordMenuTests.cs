@@ -8,6 +8,7 @@ public class WordMenuTests
 	const string View = "UI Root/Camera/Scroll View/";
 	const string Input = "UI Root/Camera/InputPanel/BoardName";
 	const string Torn = "單字表-02";
+	const string Tabs = "UI Root/Camera/WordPanel/";
 
 	static Game Open(Action saved = null)
 	{
@@ -17,6 +18,12 @@ public class WordMenuTests
 			PlayerPrefs.SetString("ChoiceModule", "Module1");
 			if (saved != null) saved();
 		});
+	}
+
+	/// <summary>Test lists (tests/Resources): light (n., adj.) first, back (n., adv., adj.), kite last; the phrase "all right" as adj. then adv.</summary>
+	static Game OpenModule9()
+	{
+		return Open(() => PlayerPrefs.SetString("ChoiceModule", "Module9"));
 	}
 
 	static string[] Labels(string list)
@@ -184,5 +191,50 @@ public class WordMenuTests
 		game.Host.Start("WordMenu");
 		Assert.Equal("單字表-01", Sprite("UI Root/Camera/Board/Word/4"));
 		Assert.Equal(Torn, Sprite("UI Root/Camera/Board/Choice/3"));
+	}
+
+	[Fact]
+	public void ASinglePartOfSpeechTabDoesNothingAfterATwoPartCard()
+	{
+		Game game = Open();
+		game.Do("tap study", "tap 返回", "tap teacher", "tap " + Tabs + "1");
+		Assert.Equal("老师；教师", game.Text(View + "WordName1CH"));
+		game.Do("tap 返回", "tap study", "tap 返回", "tap look at", "tap " + Tabs + "1");
+		Assert.DoesNotContain("Exception", game.Log);
+	}
+
+	[Fact]
+	public void TheFirstWordShowsAllItsPartsOfSpeech()
+	{
+		Game game = OpenModule9();
+		game.Do("tap light");
+		Assert.Equal("adj.", game.Text(Tabs + "1/Label"));
+		Assert.Equal("e_type03", GameObject.Find(Tabs + "1").GetComponent<UISprite>().spriteName);
+		Assert.Equal("n.", game.Text(Tabs + "2/Label"));
+		Assert.Equal("明亮的", game.Text(View + "WordName1CH"));
+		game.Do("tap n.");
+		Assert.Equal("光", game.Text(View + "WordName1CH"));
+	}
+
+	[Fact]
+	public void TheThirdTabIsHiddenOnTheLastWordAndOnPhrases()
+	{
+		Game game = OpenModule9();
+		game.Do("tap back");
+		Assert.Equal("adj.", game.Text(Tabs + "3/Label"));
+		game.Do("tap 返回", "tap kite");
+		Assert.Null(GameObject.Find(Tabs + "3"));
+		game.Do("tap 返回", "tap back", "tap 返回", "tap UI Root/Camera/Board/Choice/0");
+		Assert.Null(GameObject.Find(Tabs + "3"));
+	}
+
+	[Fact]
+	public void APhrasesTabsShowItsOwnEntries()
+	{
+		Game game = OpenModule9();
+		game.Do("tap UI Root/Camera/Board/Choice/0", "tap adv.");
+		Assert.Equal("顺利地", game.Text(View + "WordName1CH"));
+		game.Do("tap adj.");
+		Assert.Equal("好的；健康的", game.Text(View + "WordName1CH"));
 	}
 }
