@@ -151,6 +151,7 @@ public class ChoiceGame : MonoBehaviour
             // more neither branch runs, so the sprites keep their previous digits.
             if (value < 10)
             {
+                _ComboSprite1 = ComboSprite1.gameObject;
                 ComboSprite1.enabled = true;
                 ComboSprite1.spriteName = "combo_number" + (value);
                 ComboSprite2.enabled = false;
@@ -160,8 +161,8 @@ public class ChoiceGame : MonoBehaviour
             {
                 ComboSprite1.enabled = false;
                 ComboSprite2.enabled = true;
-                // From here on, the bounce target is the units digit of the two-digit group. It
-                // stays that way after the combo drops back below 10.
+                // From here on, the bounce target is the units digit of the two-digit group,
+                // until the combo drops back below 10.
                 _ComboSprite1 = GameObject.Find("UI Root/Camera/Top/ComboSheet/Combo/99/1");
                 ComboSprite3.enabled = true;
                 ComboSprite2.spriteName = "combo_number" + (value % 10);
@@ -197,10 +198,10 @@ public class ChoiceGame : MonoBehaviour
         }
         else
         {
-            // Time is decremented before the one-second wait. With Time at 60, there are 60 timed
-            // ticks before GameEnd.
-            Time--;
+            // Time is decremented after the one-second wait, so a pause that stops the chain
+            // mid-wait costs no time. With Time at 60, there are 60 timed ticks before GameEnd.
             yield return new WaitForSeconds(1f);
+            Time--;
             if (!Pause)
             {
                 // Shrinks the time bar 6.29 units per tick, which is about 377 units over a

@@ -185,6 +185,7 @@ public class HearGame : MonoBehaviour
             // runs, so the sprites keep their last value.
             if (value < 10)
             {
+                _ComboSprite1 = ComboSprite1.gameObject;
                 ComboSprite1.enabled = true;
                 ComboSprite1.spriteName = "combo_number" + value;
                 ComboSprite2.enabled = false;
@@ -195,7 +196,7 @@ public class HearGame : MonoBehaviour
                 ComboSprite1.enabled = false;
                 ComboSprite2.enabled = true;
                 // The jump coroutine is switched to the ones-digit sprite of the two-digit
-                // display. It is never switched back when the combo drops below 10.
+                // display. It is switched back when the combo drops below 10.
                 _ComboSprite1 = GameObject.Find("UI Root/Camera/Top/ComboSheet/Combo/99/1");
                 ComboSprite3.enabled = true;
                 ComboSprite2.spriteName = "combo_number" + value % 10;//個位數
@@ -314,14 +315,14 @@ public class HearGame : MonoBehaviour
             }
         }
 
-        // Integer division runs before CeilToInt, so the ceiling never rounds up: 57 distinct
-        // words gives 57 / 10 = 5, not 6. This is the number of distinct words in one 10% step.
-        thisModuleNum = Mathf.CeilToInt(thisModuleWordCount / 10);
+        // The number of distinct words in one 10% step, rounded up: 57 distinct words gives 6,
+        // and fewer than ten words give 1.
+        thisModuleNum = Mathf.CeilToInt(thisModuleWordCount / 10f);
 
-        // Number of distinct words covered at the chosen percent. Example: 57 words at
-        // ChoicePercent 30 gives 5 * (30 / 10) = 15. A percent that is not a multiple of 10 is
-        // truncated to the step below.
-        PercentNum = Mathf.CeilToInt(thisModuleWordCount / 10) * (PlayerPrefs.GetInt("ChoicePercent") / 10);
+        // Number of distinct words covered at the chosen percent, at most all of them. Example:
+        // 57 words at ChoicePercent 30 gives 6 * (30 / 10) = 18, and at 100 gives 57. A percent
+        // that is not a multiple of 10 is truncated to the step below.
+        PercentNum = Mathf.Min(Mathf.CeilToInt(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent") / 10), thisModuleWordCount);
 
         Wordtemp = string.Empty;
 

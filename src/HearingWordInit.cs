@@ -84,6 +84,8 @@ public class HearingWordInit : MonoBehaviour
 		// tapped. Order is enforced only by CurrentWordIndex.
 		if (WordObject == Word.Substring (CurrentWordIndex,1) )
 		{
+			// A letter counts once: it takes no more taps while it fades out.
+			UIEventListener.Get(Button).onClick = null;
 			HearGame.Instance.CurrentPos = HearGame.Instance._UICamera.ScreenToWorldPoint(Input.mousePosition);
 			GameObject go = Instantiate (Resources.Load ("Prefabs/ComboEffect" + HearGame.Instance.CurrentComboEffect.ToString()),
 			                             HearGame.Instance.CurrentPos,transform.rotation) as GameObject;

@@ -136,6 +136,7 @@ public class MemoryGame : MonoBehaviour
 			// sprites are left unchanged.
 			if(value < 10)
 			{
+				_ComboSprite1 = ComboSprite1.gameObject;
 				ComboSprite1.enabled = true;					
 				ComboSprite1.spriteName = "combo_number" + value.ToString();
 				ComboSprite2.enabled = false;
@@ -146,7 +147,7 @@ public class MemoryGame : MonoBehaviour
 				ComboSprite1.enabled = false;
 				ComboSprite2.enabled = true;
 				// From two digits on, the jump animation targets the ones-digit sprite instead of
-				// the single-digit one.
+				// the single-digit one, until the combo drops below 10 again.
 				_ComboSprite1 = GameObject.Find("UI Root/Camera/Top/ComboSheet/Combo/99/1");
 				ComboSprite3.enabled = true;				
 				ComboSprite2.spriteName = "combo_number" + value%10;
@@ -269,20 +270,20 @@ public class MemoryGame : MonoBehaviour
 			}
 		}
 		
-		// Both divisions are integer divisions, so the Ceil has nothing to round. For example, 47
-		// distinct words gives 47/10 = 4 words per 10% band.
-		thisModuleNum = (int)Mathf.Ceil(thisModuleWordCount / 10);
+		// Distinct words per 10% band, rounded up. For example, 47 distinct words gives 5 words
+		// per band, and fewer than ten words give 1.
+		thisModuleNum = (int)Mathf.Ceil(thisModuleWordCount / 10f);
 		
-		// This is the number of distinct words covered up to the chosen percent. For example, 47
-		// words at 30% gives 4 * (30/10) = 12.
-		PercentNum = (int)Mathf.Ceil(thisModuleWordCount / 10) * (PlayerPrefs.GetInt("ChoicePercent")/10);
+		// This is the number of distinct words covered up to the chosen percent, at most all of
+		// them. For example, 47 words at 30% gives 5 * (30/10) = 15, and at 100% all 47.
+		PercentNum = Mathf.Min((int)Mathf.Ceil(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent")/10), thisModuleWordCount);
 		Wordtemp = string.Empty;
 		
 		if(PlayerPrefs.GetInt("ChoicePercent") > 10){
-			// This is the word count of every band before the chosen one. For example, 47 words at
-			// 30% gives 4 * 2 = 8. It is then used to find where the current band starts in the
-			// entry list.
-			previousPercentNum = (int)Mathf.Ceil(thisModuleWordCount / 10) * ((PlayerPrefs.GetInt("ChoicePercent") - 10) / 10);
+			// This is the word count before the chosen band, whose thisModuleNum words end at
+			// PercentNum. For example, 47 words at 30% gives 15 - 5 = 10. It is then used to find
+			// where the current band starts in the entry list.
+			previousPercentNum = PercentNum - thisModuleNum;
 			// This loop collects every entry, repeats included, until previousPercentNum distinct
 			// words have been passed. previousPercentAllWord.Count is then the entry offset where
 			// the current band begins.
@@ -484,7 +485,7 @@ public class MemoryGame : MonoBehaviour
 							if(thisPart.Count < 4){
 								if(thisPercentWord.Count > 0)
 								{
-								X = Random.Range(0, thisPercentWord.Count - 1);
+								X = Random.Range(0, thisPercentWord.Count);
 								
 								if(!wordTemp_list.Contains(thisPercentWord[X].English))
 									{
@@ -517,7 +518,7 @@ public class MemoryGame : MonoBehaviour
 							
 								if(repeatPercentWord.Count > 0)
 								{
-									for(int i = 0;i < repeatPercentWord.Count;i ++)
+									while(repeatPercentWord.Count > 0)
 									{
 										thisPart.Add(repeatPercentWord[0]);
 										thisPartWord.Add(repeatPercentWord[0].English);
@@ -527,7 +528,7 @@ public class MemoryGame : MonoBehaviour
 							if(thisPercentWord.Count > 0)
 							{
 								
-							for(int i = 0;i < thisPercentWord.Count;i ++)
+							while(thisPercentWord.Count > 0 && thisPart.Count < 4)
 							{
 								thisPart.Add(thisPercentWord[0]);
 								thisPartWord.Add(thisPercentWord[0].English);
@@ -597,7 +598,7 @@ public class MemoryGame : MonoBehaviour
 							if(thisPartWord.Count == 0){
 								if(thisPercentWord.Count > 0)
 								{
-							for(int i = 0;i < thisPercentWord.Count;i ++)
+							while(thisPercentWord.Count > 0)
 							{
 								thisPart.Add(thisPercentWord[0]);
 								thisPartWord.Add(thisPercentWord[0].English);

@@ -122,6 +122,7 @@ public class SequenceGame : MonoBehaviour {
 			// their old names.
 			if(value < 10) 
 			{
+				_ComboSprite1 = ComboSprite1.gameObject;
 				ComboSprite1.enabled = true;
 				ComboSprite1.spriteName = "combo_number"+value.ToString();
 				ComboSprite2.enabled=false;
@@ -132,8 +133,8 @@ public class SequenceGame : MonoBehaviour {
 				{
 					ComboSprite1.enabled = false;
 					ComboSprite2.enabled = true;
-	                // After the first two-digit value the bounce target moves to the two-digit
-	                // sprite, and it is not switched back below 10.
+	                // From two digits on the bounce target is the two-digit sprite; below 10 it is
+	                // the single digit again.
 	                _ComboSprite1 = GameObject.Find("UI Root/Camera/Top/ComboSheet/Combo/99/1");
 					ComboSprite3.enabled=true;
 					ComboSprite2.spriteName = "combo_number"+value%10;
@@ -237,12 +238,11 @@ public class SequenceGame : MonoBehaviour {
                 thisModuleWordCount++;
             }
         }
-        // Integer division runs before Ceil, so the count is floored: 25 distinct words give 2,
-        // not 3.
-        thisModuleNum = (int)Mathf.Ceil(thisModuleWordCount / 10);
-        // Words in the chosen percent slice: floor(count/10) times ChoicePercent/10, e.g. 25 words
-        // at 30% gives 2*3 = 6 distinct words.
-        PercentNum = (int)Mathf.Ceil(thisModuleWordCount / 10) * (PlayerPrefs.GetInt("ChoicePercent") / 10);
+        // Distinct words in one ten-percent step, rounded up: 25 distinct words give 3.
+        thisModuleNum = (int)Mathf.Ceil(thisModuleWordCount / 10f);
+        // Words in the chosen percent slice: ceil(count/10) times ChoicePercent/10, at most all of
+        // them, e.g. 25 words at 30% gives 3*3 = 9 distinct words, and at 100% all 25.
+        PercentNum = Mathf.Min((int)Mathf.Ceil(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent") / 10), thisModuleWordCount);
 
         Wordtemp = string.Empty;
         // Takes entries from the start of ExamData until PercentNum distinct words are seen; every

@@ -95,6 +95,8 @@ public class SequenceWordInit : MonoBehaviour {
         // letter, any copy of it counts as correct.
         if (buttonContent == Word.Substring(CurrentWordIndex, 1))
         {
+            // A letter counts once: it takes no more taps while it fades out.
+            UIEventListener.Get(Button).onClick = null;
 
             SequenceGame.Instance.CurrentPos = SequenceGame.Instance._UICamera.ScreenToWorldPoint(Input.mousePosition);
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -296,6 +297,25 @@ public class GamesTests
 		Assert.Contains("class", round);
 		Assert.Contains("study", round);
 		Assert.Empty(round.Except(new[] { "school", "teacher", "study", "class" }));
+	}
+
+	[Fact]
+	public void AModuleOfFewerThanTenWordsAsksItsLastWordAt100()
+	{
+		// Book1Module1's first five entries: school, teacher, study twice, class; a step of one word.
+		string json = Path.Combine(Resources.Root, "Json"), file = Path.Combine(json, "Book1Module9Word.json");
+		string[] lines = File.ReadAllLines(Path.Combine(json, "Book1Module1Word.json"));
+		File.WriteAllText(file, lines[0] + string.Join("\n", lines.Skip(1).Take(5)).TrimEnd(',') + "]}");
+		try
+		{
+			for (int mode = 0; mode < 3; mode++)
+			{
+				Game game = Play(mode, 100, null, "Module9");
+				Assert.DoesNotContain("Exception", game.Log);
+				Assert.Contains("class", mode == 2 ? MemoryGame.Instance.ButtonsLabel.Select(l => l.text).ToArray() : new[] { Word(game) });
+			}
+		}
+		finally { File.Delete(file); }
 	}
 
 	[Fact]

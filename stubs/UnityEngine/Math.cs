@@ -47,6 +47,7 @@ namespace UnityEngine
 	{
 		public static float Ceil(float f) { return (float)System.Math.Ceiling(f); }
 		public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
+		public static int Min(int a, int b) { return System.Math.Min(a, b); }
 	}
 
 	public static class Random
