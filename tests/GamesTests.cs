@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -302,20 +301,13 @@ public class GamesTests
 	[Fact]
 	public void AModuleOfFewerThanTenWordsAsksItsLastWordAt100()
 	{
-		// Book1Module1's first five entries: school, teacher, study twice, class; a step of one word.
-		string json = Path.Combine(Resources.Root, "Json"), file = Path.Combine(json, "Book1Module9Word.json");
-		string[] lines = File.ReadAllLines(Path.Combine(json, "Book1Module1Word.json"));
-		File.WriteAllText(file, lines[0] + string.Join("\n", lines.Skip(1).Take(5)).TrimEnd(',') + "]}");
-		try
+		// The test module (tests/Resources): light, back, park, kite; a step of one word.
+		for (int mode = 0; mode < 3; mode++)
 		{
-			for (int mode = 0; mode < 3; mode++)
-			{
-				Game game = Play(mode, 100, null, "Module9");
-				Assert.DoesNotContain("Exception", game.Log);
-				Assert.Contains("class", mode == 2 ? MemoryGame.Instance.ButtonsLabel.Select(l => l.text).ToArray() : new[] { Word(game) });
-			}
+			Game game = Play(mode, 100, null, "Module9");
+			Assert.DoesNotContain("Exception", game.Log);
+			Assert.Contains("kite", mode == 2 ? MemoryGame.Instance.ButtonsLabel.Select(l => l.text).ToArray() : new[] { Word(game) });
 		}
-		finally { File.Delete(file); }
 	}
 
 	[Fact]

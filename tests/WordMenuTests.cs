@@ -20,7 +20,7 @@ public class WordMenuTests
 		});
 	}
 
-	/// <summary>Test lists (tests/Resources): light (n., adj.) first, back (n., adv., adj.), kite last; the phrase "all right" as adj. then adv.</summary>
+	/// <summary>Test lists (tests/Resources): light (n., adj.) first, back (n., adv., adj.), park, kite last; the phrase "all right" as adj. then adv.</summary>
 	static Game OpenModule9()
 	{
 		return Open(() => PlayerPrefs.SetString("ChoiceModule", "Module9"));
