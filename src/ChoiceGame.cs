@@ -300,8 +300,7 @@ public class ChoiceGame : MonoBehaviour
         PassScore = int.Parse(PassLabel.text);
 
         string Mode = string.Empty;
-        int PlayMode = PlayerPrefs.GetInt("Gamemode");
-        switch (PlayMode)
+        switch (PlayerPrefs.GetInt("Gamemode"))
         {
             case 0:
                 Mode = "听力";
@@ -323,7 +322,7 @@ public class ChoiceGame : MonoBehaviour
         PauseCurrentPercent.text = StartPercent.text = EndPercent.text = PlayerPrefs.GetInt("ChoicePercent") + "%";
     }
 
-    #region Ransom
+    #region Random
     /// <summary>
     /// Picks four distinct words, asks for the first one's meaning, and puts the four English words
     /// on the buttons in shuffled order. ExamData needs at least four entries, or the first loop
@@ -331,19 +330,19 @@ public class ChoiceGame : MonoBehaviour
     /// </summary>
     void ranQuestion()
     {
-        List<int> rv = new List<int>(4);
-        int r = 0;
+        List<int> WordIndexes = new List<int>(4);
+        int WordIndex = 0;
 
-        List<int> rv2 = new List<int>(4);
-        int r2 = 0;
+        List<int> ButtonOrder = new List<int>(4);
+        int Order = 0;
         List<ExamWord> SelectiveWord = new List<ExamWord>(4);
-        while (rv.Count < 4)
+        while (WordIndexes.Count < 4)
         {
-            r = Random.Range(0, _ExamJson.ExamData.Count);
-            if (!rv.Contains(r))
+            WordIndex = Random.Range(0, _ExamJson.ExamData.Count);
+            if (!WordIndexes.Contains(WordIndex))
             {
-                rv.Add(r);
-                SelectiveWord.Add(_ExamJson.ExamData[rv[rv.Count - 1]]);
+                WordIndexes.Add(WordIndex);
+                SelectiveWord.Add(_ExamJson.ExamData[WordIndex]);
             }
         }
         // Only the text before the first full-width semicolon is shown as the question, so the
@@ -359,15 +358,15 @@ public class ChoiceGame : MonoBehaviour
         }
 
         answerIs = SelectiveWord[0].English;
-        // rv2 is a random permutation of 0-3. Button i shows SelectiveWord[rv2[i]], so the correct
-        // answer lands on a random button.
-        while (rv2.Count < 4)
+        // ButtonOrder is a random permutation of 0-3. Button i shows SelectiveWord[ButtonOrder[i]],
+        // so the correct answer lands on a random button.
+        while (ButtonOrder.Count < 4)
         {
-            r2 = Random.Range(0, 4);
-            if (!rv2.Contains(r2))
+            Order = Random.Range(0, 4);
+            if (!ButtonOrder.Contains(Order))
             {
-                rv2.Add(r2);
-                button[rv2.Count - 1].GetComponentInChildren<UILabel>().text = SelectiveWord[r2].English.Substring(0);
+                ButtonOrder.Add(Order);
+                button[ButtonOrder.Count - 1].GetComponentInChildren<UILabel>().text = SelectiveWord[Order].English;
             }
 
         }
@@ -388,8 +387,8 @@ public class ChoiceGame : MonoBehaviour
         instantitedPos = new List<Vector2>(GameInitSingleton.Instance.GetCoicePos());
         for (int i = 0; i < 4; i++)
         {
-            GameObject a = (GameObject)Resources.Load("Prefabs/ChoiceButton");
-            GameObject button = (GameObject)Instantiate(a);
+            GameObject ButtonPrefab = (GameObject)Resources.Load("Prefabs/ChoiceButton");
+            GameObject button = (GameObject)Instantiate(ButtonPrefab);
             button.transform.parent = GameObject.Find("UI Root/Camera/Top").transform;
             button.transform.localScale = new Vector3(1.16f, 0.907f, 1f);
             // Random.Range with ints excludes its maximum. On the last pass the count is 1, and
@@ -398,7 +397,7 @@ public class ChoiceGame : MonoBehaviour
             button.transform.localPosition = instantitedPos[r];
             instantitedPos.RemoveAt(r);
 
-            UIEventListener.Get(button).onClick = new UIEventListener.VoidDelegate(ButtonClick);
+            UIEventListener.Get(button).onClick = ButtonClick;
             this.button.Add(button);
         }
     }
@@ -407,8 +406,7 @@ public class ChoiceGame : MonoBehaviour
     {
         // Matching is done on the label text. If two choices have the same English spelling,
         // either one counts as correct.
-        string s = Button.GetComponentInChildren<UILabel>().text;
-        if (s == answerIs)
+        if (Button.GetComponentInChildren<UILabel>().text == answerIs)
         {
             // The effect spawns where the pointer was, converted through the UI camera.
             CurrentPos = _UICamera.ScreenToWorldPoint(Input.mousePosition);
@@ -448,10 +446,10 @@ public class ChoiceGame : MonoBehaviour
     /// </summary>
     IEnumerator VictoryTimer()
     {
-        if (Victory.gameObject.transform.localScale.x > 1f)
+        if (Victory.transform.localScale.x > 1f)
         {
             yield return new WaitForSeconds(0.1f);
-            Victory.gameObject.transform.localScale = new Vector3(Victory.gameObject.transform.localScale.x - .2f, Victory.gameObject.transform.localScale.y - .2f, Victory.gameObject.transform.localScale.z - .2f);
+            Victory.transform.localScale = new Vector3(Victory.transform.localScale.x - .2f, Victory.transform.localScale.y - .2f, Victory.transform.localScale.z - .2f);
             StartCoroutine("VictoryTimer");
         }
         else
@@ -547,7 +545,7 @@ public class ChoiceGame : MonoBehaviour
             VitoryAudio.clip = Resources.Load("CommonSound/失敗音樂") as AudioClip;
             VitoryAudio.Play();
         }
-        Victory.gameObject.transform.localScale = new Vector3(3, 3, 3);
+        Victory.transform.localScale = new Vector3(3, 3, 3);
         StartCoroutine("VictoryTimer");
         ResultLabel.text = Score.ToString();
         StopCoroutine("GameTimer");
@@ -671,7 +669,6 @@ public class ChoiceGame : MonoBehaviour
     private void PassToObject()
     {
         TextAsset TA = Resources.Load<TextAsset>("Json/Pass");
-        JsonData Data = JsonMapper.ToObject(TA.text);
         Pass _Pass = JsonMapper.ToObject<Pass>(TA.text);
         PlayerPrefs.SetString("Book1Module2PassData", _Pass._PassWord.Book1Module2);
         PlayerPrefs.SetString("Book1Module3PassData", _Pass._PassWord.Book1Module3);
