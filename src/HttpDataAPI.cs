@@ -240,8 +240,7 @@ public class HttpDataAPI : MonoBehaviour
         Debug.Log("http://voc.vocab-service.example:82/LV/AppData.aspx?Type=2&ID=" + ID + "&UID=" + APPID);
         yield return www;
         Debug.Log(www.text);
-        string ReturnWWW = www.text;
-        PlayerPrefs.SetString("CurrentData", ReturnWWW);
+        PlayerPrefs.SetString("CurrentData", www.text);
         if (www.text.Contains("Name"))
         {
             GetSave();
@@ -301,8 +300,7 @@ public class HttpDataAPI : MonoBehaviour
 
             Debug.Log(CurrentJsonString);
 
-            UserJsonSaveData TempUserJsonSaveData = new UserJsonSaveData();
-            TempUserJsonSaveData = JsonMapper.ToObject<UserJsonSaveData>(CurrentJsonString);
+            UserJsonSaveData TempUserJsonSaveData = JsonMapper.ToObject<UserJsonSaveData>(CurrentJsonString);
             PlayerPrefs.SetString("PlayerDataIMEI", TempUserJsonSaveData.ProgressData.IMEI);
             if (PlayerPrefs.GetString("PlayerDataIMEI") == PlayerPrefs.GetString("PlayerIMEI") || PlayerPrefs.GetString("PlayerDataIMEI") == string.Empty)
             {
@@ -471,8 +469,8 @@ public class HttpDataAPI : MonoBehaviour
         _UserHistory.MatchCount = string.Empty;
         _UserHistory.Memeroy = PlayerPrefs.GetInt("MemeroyPlayCount").ToString();
         _UserHistory.Choice = PlayerPrefs.GetInt("ChoicePlayCount").ToString();
-        _UserHistory.Hearing = PlayerPrefs.GetInt("HearingPlayCount").ToString(); ;
-        _UserHistory.Sequence = PlayerPrefs.GetInt("SequencePlayCount").ToString(); ;
+        _UserHistory.Hearing = PlayerPrefs.GetInt("HearingPlayCount").ToString();
+        _UserHistory.Sequence = PlayerPrefs.GetInt("SequencePlayCount").ToString();
 
         _UserJsonSaveData.OnlineData = new List<UserOnlineData>();
          
@@ -532,7 +530,7 @@ public class HttpDataAPI : MonoBehaviour
         }
         else
         {
-            UpdateEvent.OnUpdateEvent += new UpdateEvent.MainEventHandler(UpdateSaveData);
+            UpdateEvent.OnUpdateEvent += UpdateSaveData;
         }
 
     }
@@ -577,7 +575,7 @@ public class HttpDataAPI : MonoBehaviour
                         ToWeb(rankURL);
                     }
                 }
-                UpdateEvent.OnUpdateEvent -= new UpdateEvent.MainEventHandler(UpdateSaveData);
+                UpdateEvent.OnUpdateEvent -= UpdateSaveData;
             }
             else
             {
@@ -586,7 +584,7 @@ public class HttpDataAPI : MonoBehaviour
                     PublicLoadingPanel.GetComponentInChildren<UILabel>().text = "资料传输失败";
                     StartCoroutine("LoadingPanelTimer");
                 }
-                UpdateEvent.OnUpdateEvent -= new UpdateEvent.MainEventHandler(UpdateSaveData);
+                UpdateEvent.OnUpdateEvent -= UpdateSaveData;
             }
             if (isDebugLog)
             {
@@ -615,7 +613,7 @@ public class HttpDataAPI : MonoBehaviour
     }
     private void ToWeb(string web)
     {
-        UpdateEvent.OnUpdateEvent -= new UpdateEvent.MainEventHandler(UpdateSaveData);
+        UpdateEvent.OnUpdateEvent -= UpdateSaveData;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"); 
         jo.Call("StartWebView", web ); 
@@ -739,7 +737,6 @@ public class HttpDataAPI : MonoBehaviour
         WWW www = new WWW("http://voc.vocab-service.example:82/LV/SchoolData.aspx?QD=4&PD=" + EnProvinceString + "&CD=" + EnCityString + "&SD=" + EnSchoolString);
         yield return www;
         Class = new List<string>();
-        Class.Clear();
         if (isDebugLog)
         {
             Debug.Log(www.text);
@@ -776,7 +773,6 @@ public class HttpDataAPI : MonoBehaviour
         WWW www = new WWW("http://voc.vocab-service.example:82/LV/SchoolData.aspx?QD=5&PD=" + EnProvinceString + "&CD=" + EnCityString + "&SD=" + EnSchoolString);
         yield return www;
         PDLIST = new List<string>();
-        PDLIST.Clear();
         if (isDebugLog)
         {
             Debug.Log(www.text);
@@ -835,12 +831,11 @@ public class HttpDataAPI : MonoBehaviour
         string Data = Source;
         for (int i = Source.Length / 6, j = 0; j <= i - 1; j++)
         {
-            string TempString = string.Empty;
-            TempString = Data.Substring(0, 6).Substring(2);
+            string TempString = Data.Substring(0, 6).Substring(2);
             Data = Data.Substring(6);
             byte[] bts = new byte[2];
-            bts[1] = byte.Parse(int.Parse(TempString.Substring(0, 2), System.Globalization.NumberStyles.HexNumber).ToString());
-            bts[0] = byte.Parse(int.Parse(TempString.Substring(2, 2), System.Globalization.NumberStyles.HexNumber).ToString());
+            bts[1] = byte.Parse(TempString.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+            bts[0] = byte.Parse(TempString.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
             DecodeString += Encoding.Unicode.GetString(bts);
         }
         return DecodeString;
