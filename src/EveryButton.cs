@@ -35,7 +35,7 @@ public class EveryButton : MonoBehaviour {
 		Application.LoadLevel("WordMenu");
 		// Module name is the button's grandparent name, so WordButton must stay two levels below
 		// the module object.
-		PlayerPrefs.SetString ("ChoiceModule",go.transform.parent.transform.parent.name);
+		PlayerPrefs.SetString ("ChoiceModule",go.transform.parent.parent.name);
 	}
 
 	void ToNextMenu(GameObject go)
@@ -64,9 +64,9 @@ public class EveryButton : MonoBehaviour {
 		}
 		// Saved before the switch, so module names outside Module1 to Module6 still set
 		// ChoiceModule while ChoiceModuleNum keeps its last value.
-		PlayerPrefs.SetString ("ChoiceModule",go.transform.parent.transform.parent.name);
-		Debug.Log (go.transform.parent.transform.parent.name);
-		switch (go.transform.parent.transform.parent.name)
+		PlayerPrefs.SetString ("ChoiceModule",go.transform.parent.parent.name);
+		Debug.Log (go.transform.parent.parent.name);
+		switch (go.transform.parent.parent.name)
 		{
 		case "Module1":
 			PlayerPrefs.SetInt("ChoiceModuleNum",1);

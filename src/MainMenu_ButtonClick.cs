@@ -58,7 +58,7 @@ public class MainMenu_ButtonClick : MonoBehaviour {
 			PlayerPrefs.DeleteAll();
 		}
 
-		if(!LoadingPanel.gameObject.active && !SignPanel.gameObject.active){
+		if(!LoadingPanel.active && !SignPanel.active){
 			ButtonIn.GetComponent<BoxCollider>().enabled = true;
 			ButtonSignUp.GetComponent<BoxCollider>().enabled = true;
 			ButtonSignOK.GetComponent<BoxCollider> ().enabled = true;
@@ -168,8 +168,8 @@ public class MainMenu_ButtonClick : MonoBehaviour {
         if (InputIDLabel.text == string.Empty || InputPassWordLabel.text == string.Empty){
             LoadingLabel.text = "请输入帐号密码";
 
-            ButtonIn.gameObject.GetComponent<BoxCollider>().enabled = false;
-            ButtonSignUp.gameObject.GetComponent<BoxCollider>().enabled = false;
+            ButtonIn.GetComponent<BoxCollider>().enabled = false;
+            ButtonSignUp.GetComponent<BoxCollider>().enabled = false;
 
             StartCoroutine(LoadingPanelClose());				
 
@@ -187,7 +187,7 @@ public class MainMenu_ButtonClick : MonoBehaviour {
             ButtonBoxCollider[i].enabled = false;
         }
 		SignPanel.SetActive(true);
-		GetSomthing();
+		GetPopupLists();
 	}
 
 	
@@ -228,11 +228,7 @@ public class MainMenu_ButtonClick : MonoBehaviour {
 	private IEnumerator CreateTimer () {
 		yield return new WaitForSeconds(1.0f);
 
-		string isRepeat = HttpDataAPI.AccountStatus;
-
-		string PassWord = SignPassWordLabel.text;
-
-		switch (isRepeat) {
+		switch (HttpDataAPI.AccountStatus) {
 		case ("Repeat"):
             LoadingLabel.text = "此帐号已重复注册";
             
@@ -241,7 +237,7 @@ public class MainMenu_ButtonClick : MonoBehaviour {
 		case ("NORepeat"):
                 ButtonIn.GetComponent<BoxCollider>().enabled = true;
                 ButtonSignUp.GetComponent<BoxCollider>().enabled = true;
-			HttpDataAPI.Instance.CreatAccount (SignIDLabel.text, PassWord, SignNameLabel.text, SignSchoolLabel.text, SignClassLabel.text, SignChildrenClassLabel.text,LoadingLabel,LoadingPanel, PlayerPrefs.GetString("PlayerIMEI"));
+			HttpDataAPI.Instance.CreatAccount (SignIDLabel.text, SignPassWordLabel.text, SignNameLabel.text, SignSchoolLabel.text, SignClassLabel.text, SignChildrenClassLabel.text,LoadingLabel,LoadingPanel, PlayerPrefs.GetString("PlayerIMEI"));
 			break;
 		default:
 			LoadingLabel.text = "注册失败";
@@ -257,8 +253,8 @@ public class MainMenu_ButtonClick : MonoBehaviour {
 
 	private IEnumerator PanelClose () {
         yield return new WaitForSeconds(0.2f);
-        ButtonSignOK.gameObject.GetComponent<BoxCollider>().enabled = false;
-        ButtonSignCanel.gameObject.GetComponent<BoxCollider>().enabled = false;
+        ButtonSignOK.GetComponent<BoxCollider>().enabled = false;
+        ButtonSignCanel.GetComponent<BoxCollider>().enabled = false;
         yield return new WaitForSeconds(1.0f);
         PopupListProvince.GetComponent<BoxCollider>().enabled = true;
         PopupListClass.GetComponent<BoxCollider>().enabled = true;
@@ -271,15 +267,15 @@ public class MainMenu_ButtonClick : MonoBehaviour {
         InputIDLabel.GetComponent<BoxCollider>().enabled = true;
         InputPassWordLabel.GetComponent<BoxCollider>().enabled = true;
 		LoadingPanel.SetActive(false);
-        ButtonSignOK.gameObject.GetComponent<BoxCollider>().enabled = true;
-        ButtonSignCanel.gameObject.GetComponent<BoxCollider>().enabled = true;
+        ButtonSignOK.GetComponent<BoxCollider>().enabled = true;
+        ButtonSignCanel.GetComponent<BoxCollider>().enabled = true;
     }
 
     private IEnumerator LoadingPanelClose(){
         yield return new WaitForSeconds(1.0f);
         LoadingPanel.SetActive(false);
-        ButtonIn.gameObject.GetComponent<BoxCollider>().enabled = true;
-        ButtonSignUp.gameObject.GetComponent<BoxCollider>().enabled = true;
+        ButtonIn.GetComponent<BoxCollider>().enabled = true;
+        ButtonSignUp.GetComponent<BoxCollider>().enabled = true;
     }
 
 	private void Back (GameObject Button) {
@@ -291,7 +287,7 @@ public class MainMenu_ButtonClick : MonoBehaviour {
 
 	}
 
-	private void GetSomthing () {
+	private void GetPopupLists () {
         HttpDataAPI.Instance.GetProvince(PopupListProvince);
         HttpDataAPI.Instance.GetCity(SignProvinceLabel.text, PopupListCity);
         HttpDataAPI.Instance.GetSchool(SignCityLabel.text, PopupListSchool);

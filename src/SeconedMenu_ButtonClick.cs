@@ -43,10 +43,10 @@ public class SeconedMenu_ButtonClick : MonoBehaviour
 	void Awake () 
 	{
 		/////////////////////////注册代理
-		UIEventListener.Get(GOBACK).onClick = new UIEventListener.VoidDelegate(this.GoToLastMenu);
-		UIEventListener.Get (GONEXT).onClick = new UIEventListener.VoidDelegate (this.GoToNextMenu);//注册前往下一级界面的函数
-		UIEventListener.Get (GORANK).onClick = new UIEventListener.VoidDelegate (this.GOTORANK);//进入排行榜
-		UIEventListener.Get (CHANGEDEVICES).onClick = new UIEventListener.VoidDelegate (this.ToChangeDevices);//注册手机更换
+		UIEventListener.Get(GOBACK).onClick = GoToLastMenu;
+		UIEventListener.Get (GONEXT).onClick = GoToNextMenu;//注册前往下一级界面的函数
+		UIEventListener.Get (GORANK).onClick = GOTORANK;//进入排行榜
+		UIEventListener.Get (CHANGEDEVICES).onClick = ToChangeDevices;//注册手机更换
 
    	}
 	
