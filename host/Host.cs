@@ -1,5 +1,5 @@
-// The host's part of the engine: the scene builders, and the typed commands of PLAN.md (tap, type,
-// select, drag, key, wait, show), each followed by a few frames.
+// The host's part of the engine: the scene builders, and the typed commands listed in README.md
+// (tap, type, select, drag, key, wait, show), each followed by a few frames.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
