@@ -34,7 +34,7 @@ public class LoadSomthing : MonoBehaviour {
 		PercentChoice.text	= (10*PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"ChoiceCurrentUnlockedPercent")).ToString()+"%";
 		PercentSequence.text= (10*PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"SequenceCurrentUnlockedPercent")).ToString()+"%";
 		int page = 0;
-		int Temp = 0;
+		int Unlocked = 0;
 		int Sum = 0;
 
 		for(int i = 0;i<4;++i)
@@ -44,23 +44,23 @@ public class LoadSomthing : MonoBehaviour {
 			switch (page)
 			{
 			case 0://Memeroy按鈕
-				Temp=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"MemeroyCurrentUnlockedPercent");
+				Unlocked=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"MemeroyCurrentUnlockedPercent");
 				break;
 			case 1://Hearing按鈕
-				Temp=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"HearingCurrentUnlockedPercent");
+				Unlocked=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"HearingCurrentUnlockedPercent");
 				break;
 			case 2://Choice按鈕
-				Temp=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"ChoiceCurrentUnlockedPercent");
+				Unlocked=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"ChoiceCurrentUnlockedPercent");
 				break;
 			case 3://Sequence按鈕
-				Temp=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"SequenceCurrentUnlockedPercent");
+				Unlocked=PlayerPrefs.GetInt(PlayerPrefs.GetString("ChoiceBook")+transform.parent.name+"SequenceCurrentUnlockedPercent");
 				break;
 			}
 
 			// Sums best scores for each unlocked step; with an unlock value of 3 it reads the keys
 			// for 10, 20 and 30. An unlock value of zero or less leaves that label's text
 			// untouched.
-			for(int n = 1;n <= Temp; ++n)
+			for(int n = 1;n <= Unlocked; ++n)
 			{
 				switch (page)
 				{
