@@ -505,10 +505,10 @@ public class HearGame : MonoBehaviour
     {
         // Victory starts at scale 3 and shrinks 0.2 every 0.1 s. Floating-point steps end close to
         // 1 after about 10 steps.
-        if(Victory.gameObject.transform.localScale.x > 1.0f)
+        if(Victory.transform.localScale.x > 1.0f)
         {
             yield return new WaitForSeconds(0.1f);
-            Victory.gameObject.transform.localScale = new Vector3(Victory.gameObject.transform.localScale.x-0.2f,Victory.gameObject.transform.localScale.y-0.2f, Victory.gameObject.transform.localScale.z-0.2f);
+            Victory.transform.localScale = new Vector3(Victory.transform.localScale.x-0.2f,Victory.transform.localScale.y-0.2f, Victory.transform.localScale.z-0.2f);
             StartCoroutine("VictoryTimer");
         }
         else
@@ -614,7 +614,7 @@ public class HearGame : MonoBehaviour
             VitoryAudio.Play();
             NextGameButton.SetActive(false);
         }
-        Victory.gameObject.transform.localScale = new Vector3(3.0f, 3.0f, 3.0f);
+        Victory.transform.localScale = new Vector3(3.0f, 3.0f, 3.0f);
         StartCoroutine("VictoryTimer");
         ResultLabel.text = Score.ToString();
         StopCoroutine("GameTimer");
