@@ -707,8 +707,7 @@ public class HearGame : MonoBehaviour
     public void NextLevel()
     {
         // No upper bound is set here; GameEnd hides the button at 100%.
-        int tempPercent = PlayerPrefs.GetInt("ChoicePercent") + 10;
-        PlayerPrefs.SetInt("ChoicePercent",tempPercent);
+        PlayerPrefs.SetInt("ChoicePercent",PlayerPrefs.GetInt("ChoicePercent") + 10);
         Application.LoadLevel("HearingGame");
     }
     #endregion
@@ -737,7 +736,6 @@ public class HearGame : MonoBehaviour
 	void PassToObject()
 	{
 		TextAsset PassJson = Resources.Load("Json/Pass") as TextAsset;
-		JsonData _JsonData = JsonMapper.ToObject(PassJson.text);
 		Pass _Pass = JsonMapper.ToObject<Pass>(PassJson.text);
 
 		// Rewritten from Json/Pass on every Start, so stored values always match the file.
