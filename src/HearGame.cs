@@ -82,7 +82,7 @@ public class HearGame : MonoBehaviour
     private int thisModuleNum;
 
     //HearingWordInit.C#的WordDisplay的計數變數
-    private int tempCount;
+    private int entryIndex;
     private int WordCount;
 
     //此模塊不重複單字個數
@@ -104,7 +104,7 @@ public class HearGame : MonoBehaviour
     #region JSON VARIABLE -- REMOVE
 
     //Json檔裡及時儲存單字
-    private string Wordtemp = string.Empty;
+    private string lastWord = string.Empty;
     private int _StartNumber = 3;
     private int PassScore;
     public UILabel UnlockedLevelLabel;
@@ -306,11 +306,11 @@ public class HearGame : MonoBehaviour
         // Counts distinct English words by comparing each entry only with the one before it. The
         // same word on two adjacent entries counts once, but a word that comes back later counts
         // again. The count is therefore only right when entries for one word sit together.
-        for (int a = 0; a < GetExamData.ExamJsonCount; a++)
+        for (int i = 0; i < GetExamData.ExamJsonCount; i++)
         {
-            if (Wordtemp != _ExamJson.ExamData[a].English)
+            if (lastWord != _ExamJson.ExamData[i].English)
             {
-                Wordtemp = _ExamJson.ExamData[a].English;
+                lastWord = _ExamJson.ExamData[i].English;
                 thisModuleWordCount++;
             }
         }
@@ -324,42 +324,42 @@ public class HearGame : MonoBehaviour
         // that is not a multiple of 10 is truncated to the step below.
         PercentNum = Mathf.Min(Mathf.CeilToInt(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent") / 10), thisModuleWordCount);
 
-        Wordtemp = string.Empty;
+        lastWord = string.Empty;
 
         // Walks entries from the start until PercentNum distinct words are collected, keeping
-        // every entry of each word. The loop has no bound on tempCount. If PercentNum is larger
+        // every entry of each word. The loop has no bound on entryIndex. If PercentNum is larger
         // than the distinct words available, it indexes past ExamData. If PercentNum is 0, the
         // list stays empty.
         while (WordCount != PercentNum)
         {
-            if (_ExamJson.ExamData[tempCount].English != Wordtemp)
+            if (_ExamJson.ExamData[entryIndex].English != lastWord)
             {
                 WordCount ++ ;
-                Wordtemp = _ExamJson.ExamData[tempCount].English;
+                lastWord = _ExamJson.ExamData[entryIndex].English;
             }
-            thisPercentAllWord.Add(_ExamJson.ExamData[tempCount]);
-            tempCount++;
+            thisPercentAllWord.Add(_ExamJson.ExamData[entryIndex]);
+            entryIndex++;
         }
 
         WordCount = 0;
-        Wordtemp = string.Empty;
+        lastWord = string.Empty;
 
         // Starts at the last collected entry for the backward walk. If thisPercentAllWord is empty
         // this is -1, and the walk below would index out of range unless thisModuleNum is 0.
-        tempCount = thisPercentAllWord.Count - 1;
+        entryIndex = thisPercentAllWord.Count - 1;
 
         // Walks backward from the end of thisPercentAllWord until thisModuleNum distinct words are
         // taken. So thisPercentWord holds the newest 10% step, which is asked first. Unlike the
         // first walk, the entries here are added in reverse order.
         while (WordCount != thisModuleNum)
         {
-            if (thisPercentAllWord[tempCount].English != Wordtemp)
+            if (thisPercentAllWord[entryIndex].English != lastWord)
             {
                 WordCount++;
-                Wordtemp = thisPercentAllWord[tempCount].English;
+                lastWord = thisPercentAllWord[entryIndex].English;
             }
-            thisPercentWord.Add(thisPercentAllWord[tempCount]);
-            tempCount--;
+            thisPercentWord.Add(thisPercentAllWord[entryIndex]);
+            entryIndex--;
         }
 
         string Gamemode = string.Empty;
