@@ -32,8 +32,7 @@ public class HearingWordInit : MonoBehaviour
 
 			Vector2 temp = instantitedPos[indexA];
 
-			Vector2 tempB = instantitedPos[indexB];
-			instantitedPos[indexA] = tempB;
+			instantitedPos[indexA] = instantitedPos[indexB];
 			instantitedPos[indexB] = temp;
 
 		}
@@ -119,8 +118,7 @@ public class HearingWordInit : MonoBehaviour
 				// The method name string must match TweenFinishde exactly, because NGUI resolves
 				// it by reflection. Its first parameter receives the button to destroy.
 				EventDelegate ed = new EventDelegate(this,"TweenFinishde");
-				EventDelegate.Parameter parameter = ed.parameters[0];
-				parameter.obj = Button;
+				ed.parameters[0].obj = Button;
 				
 				ts[0].onFinished.Add(ed);
 				Button.GetComponentInChildren<TweenAlpha>().Play(true);
