@@ -63,7 +63,7 @@ public class HearingWordInit : MonoBehaviour
 		instantiatedGo.transform.localPosition = instantitedPos[RandomIndex];
 		instantitedPos.RemoveAt(RandomIndex);
 		
-		UIEventListener.Get(instantiatedGo).onClick = this.WordButtonDown;
+		UIEventListener.Get(instantiatedGo).onClick = WordButtonDown;
 		// One letter is spawned every 0.2 seconds. An empty Word throws here, because
 		// Substring(0,1) is out of range.
 		instantiatedGo.GetComponentInChildren<UILabel>().text = Word.Substring(InitIndex,1);
