@@ -49,9 +49,9 @@ public class HearingWordInit : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		
 		//Instantiate
-		GameObject window = Resources.Load("Prefabs/SequenceLetters") as GameObject;
+		GameObject letterPrefab = Resources.Load("Prefabs/SequenceLetters") as GameObject;
 		
-		GameObject instantiatedGo = Instantiate(window) as GameObject;
+		GameObject instantiatedGo = Instantiate(letterPrefab) as GameObject;
 		instantiatedGo.transform.parent = GameObject.Find("UI Root/Camera/Top").transform;
 		instantiatedGo.transform.localScale = new Vector3(1.42236f,1.42236f,1.42236f);
 		
