@@ -685,8 +685,8 @@ public class MemoryGame : MonoBehaviour
 				}
 			}
 			UIEventListener.Get(Buttons[i*2+1]).onClick = null;
-			Buttons[i*2].gameObject.GetComponent<UIButton>().isEnabled =true;
-			Buttons[i*2+1].gameObject.GetComponent<UIButton>().isEnabled =true;
+			Buttons[i*2].GetComponent<UIButton>().isEnabled =true;
+			Buttons[i*2+1].GetComponent<UIButton>().isEnabled =true;
 		}
 		//Wait Next 4 Word
 		yield return new WaitForSeconds(1.0f);
@@ -697,7 +697,7 @@ public class MemoryGame : MonoBehaviour
 		{
 			Buttons[i].SetActive(false);
 			
-			UIEventListener.Get(Buttons[i]).onClick = new UIEventListener.VoidDelegate(WordButtonDown);
+			UIEventListener.Get(Buttons[i]).onClick = WordButtonDown;
 		}
 		
 		yield return new WaitForSeconds(1.0f);
@@ -726,7 +726,7 @@ public class MemoryGame : MonoBehaviour
 		for(int i = 0; i < 8; i++)
 		{
 			Buttons[i].SetActive(true);
-			Buttons[i].gameObject.GetComponent<UIButton>().isEnabled =true;
+			Buttons[i].GetComponent<UIButton>().isEnabled =true;
 			
 			// Rows are 0.3 units apart, starting at y = 0.3. Each pair randomly puts its English
 			// or Chinese button on the left.
@@ -941,10 +941,10 @@ public class MemoryGame : MonoBehaviour
 	IEnumerator VictoryTimer()
 	{
 		
-		if(Victory.gameObject.transform.localScale.x > 1)
+		if(Victory.transform.localScale.x > 1)
 		{
 			yield return new WaitForSeconds(0.1f);
-			Victory.gameObject.transform.localScale = new Vector3(Victory.gameObject.transform.localScale.x-0.2f,Victory.gameObject.transform.localScale.y-0.2f,Victory.gameObject.transform.localScale.z-0.2f);
+			Victory.transform.localScale = new Vector3(Victory.transform.localScale.x-0.2f,Victory.transform.localScale.y-0.2f,Victory.transform.localScale.z-0.2f);
 			StartCoroutine("VictoryTimer");
 		
 		}else
@@ -1042,7 +1042,7 @@ public class MemoryGame : MonoBehaviour
 			NextGameButton.SetActive(false);
 		}
 		
-		Victory.gameObject.transform.localScale = new Vector3(3,3,3);
+		Victory.transform.localScale = new Vector3(3,3,3);
 		StartCoroutine("VictoryTimer");
 	
 		ResultLabel.text = Score.ToString();
