@@ -1139,8 +1139,7 @@ public class MemoryGame : MonoBehaviour
 	public void NextLevel()
 	{
 		// Moves to the next 10% band.
-		int N = PlayerPrefs.GetInt("ChoicePercent") + 10;
-		PlayerPrefs.SetInt("ChoicePercent", N);
+		PlayerPrefs.SetInt("ChoicePercent", PlayerPrefs.GetInt("ChoicePercent") + 10);
 		Application.LoadLevel("MemeroyGame");
 	}
 	
@@ -1169,7 +1168,6 @@ public class MemoryGame : MonoBehaviour
 	void PassToObject()
 	{
 			TextAsset _TextAsset = Resources.Load("Json/Pass") as TextAsset;
-			JsonData _JsonData = JsonMapper.ToObject(_TextAsset.text);
 			Pass _DataList = JsonMapper.ToObject<Pass>(_TextAsset.text);
 			
 			PlayerPrefs.SetString("Book1Module2PassData", _DataList._PassWord.Book1Module2);
