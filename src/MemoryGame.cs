@@ -57,7 +57,7 @@ public class MemoryGame : MonoBehaviour
 	public List<ExamWord> thisPart;
 	public List<int> Xtemp;
 	public List<string> wordTemp_list;
-	int X;
+	int pick;
 	
 	public GameObject CompareIndex;
 	public int CompleteCount;
@@ -263,9 +263,9 @@ public class MemoryGame : MonoBehaviour
 		// Counts distinct English words by comparing each entry only with the one before it.
 		// Entries that share a word must be adjacent in the exam data, or that word is counted
 		// again.
-		for(int count1 = 0;count1 < GetExamData.ExamJsonCount; count1++){
-			if(Wordtemp != _ExamJson.ExamData[count1].English){
-				Wordtemp = _ExamJson.ExamData[count1].English;
+		for(int i = 0;i < GetExamData.ExamJsonCount; i++){
+			if(Wordtemp != _ExamJson.ExamData[i].English){
+				Wordtemp = _ExamJson.ExamData[i].English;
 				thisModuleWordCount++;
 			}
 		}
@@ -346,28 +346,28 @@ public class MemoryGame : MonoBehaviour
 				}
 				
 				tempCount = 0;
-				int tm = 0;
+				int wordIndex = 0;
 				bool PreviousList = false;
 				
 				// This pass moves the first entry of every repeated word from thisPercentWord into
-				// repeatPercentWord. After it, each word lives in only one of the two lists. tm
+				// repeatPercentWord. After it, each word lives in only one of the two lists. wordIndex
 				// only advances when nothing was removed at that position, so the shifted-in
 				// element is checked next.
 				WordCount = thisPercentWord.Count;
-				while(tm < thisPercentWord.Count)
+				while(wordIndex < thisPercentWord.Count)
 				{
 					for(int i = 0; i < repeatWordCount; i++)
 					{
 						PreviousList = false;
-						if(repeatWord[i] == thisPercentWord[tm].English)
+						if(repeatWord[i] == thisPercentWord[wordIndex].English)
 						{
 							PreviousList = true;
-							repeatPercentWord.Add(thisPercentWord[tm]);
-							thisPercentWord.RemoveAt(tm);
+							repeatPercentWord.Add(thisPercentWord[wordIndex]);
+							thisPercentWord.RemoveAt(wordIndex);
 						}
 					}
 					if(!PreviousList)
-						tm++;
+						wordIndex++;
 					tempCount++;
 				}
 		
@@ -443,7 +443,7 @@ public class MemoryGame : MonoBehaviour
 		thisPart = new List<ExamWord>();
 		Xtemp = new List<int>();
 		wordTemp_list = new List<string>();
-		X = 0;
+		pick = 0;
 		tempCount = 0;
 		WordCount = 0;
 		
@@ -469,14 +469,14 @@ public class MemoryGame : MonoBehaviour
 							{
 								while(WordCount < repeatWordCount)
 								{
-									X = Random.Range(0, repeatPercentWord.Count);
+									pick = Random.Range(0, repeatPercentWord.Count);
 					
-									if(!wordTemp_list.Contains(repeatPercentWord[X].English))
+									if(!wordTemp_list.Contains(repeatPercentWord[pick].English))
 										{
-									thisPart.Add(repeatPercentWord[X]);
-									wordTemp_list.Add(repeatPercentWord[X].English);
+									thisPart.Add(repeatPercentWord[pick]);
+									wordTemp_list.Add(repeatPercentWord[pick].English);
 									WordCount += 1;
-									Xtemp.Add(X);
+									Xtemp.Add(pick);
 										}
 								}
 							}
@@ -485,25 +485,25 @@ public class MemoryGame : MonoBehaviour
 							if(thisPart.Count < 4){
 								if(thisPercentWord.Count > 0)
 								{
-								X = Random.Range(0, thisPercentWord.Count);
+								pick = Random.Range(0, thisPercentWord.Count);
 								
-								if(!wordTemp_list.Contains(thisPercentWord[X].English))
+								if(!wordTemp_list.Contains(thisPercentWord[pick].English))
 									{
-									thisPart.Add(thisPercentWord[X]);
-									wordTemp_list.Add(thisPercentWord[X].English);
-									thisPercentWord.RemoveAt(X);
+									thisPart.Add(thisPercentWord[pick]);
+									wordTemp_list.Add(thisPercentWord[pick].English);
+									thisPercentWord.RemoveAt(pick);
 									}
 								}
 								else
 								{
 									
-									X = Random.Range(0, thisPercentAllWord.Count);
+									pick = Random.Range(0, thisPercentAllWord.Count);
 					
-									if(!thisPartWord.Contains(thisPercentAllWord[X].English))
+									if(!thisPartWord.Contains(thisPercentAllWord[pick].English))
 										{
-									thisPart.Add(thisPercentAllWord[X]);
-									thisPartWord.Add(thisPercentAllWord[X].English);
-									Xtemp.Add(X);
+									thisPart.Add(thisPercentAllWord[pick]);
+									thisPartWord.Add(thisPercentAllWord[pick].English);
+									Xtemp.Add(pick);
 										}
 								}
 							}
@@ -541,13 +541,13 @@ public class MemoryGame : MonoBehaviour
 							{
 								{
 									
-									X = Random.Range(0, thisPercentAllWord.Count);
+									pick = Random.Range(0, thisPercentAllWord.Count);
 					
-									if(!thisPartWord.Contains(thisPercentAllWord[X].English))
+									if(!thisPartWord.Contains(thisPercentAllWord[pick].English))
 										{
-									thisPart.Add(thisPercentAllWord[X]);
-									thisPartWord.Add(thisPercentAllWord[X].English);
-									Xtemp.Add(X);
+									thisPart.Add(thisPercentAllWord[pick]);
+									thisPartWord.Add(thisPercentAllWord[pick].English);
+									Xtemp.Add(pick);
 										}
 								}
 								
@@ -566,27 +566,27 @@ public class MemoryGame : MonoBehaviour
 							{
 								while(WordCount < repeatWordCount)
 								{
-									X = Random.Range(0, repeatPercentWord.Count);
+									pick = Random.Range(0, repeatPercentWord.Count);
 					
-									if(!wordTemp_list.Contains(repeatPercentWord[X].English))
+									if(!wordTemp_list.Contains(repeatPercentWord[pick].English))
 										{
-									thisPart.Add(repeatPercentWord[X]);
-									wordTemp_list.Add(repeatPercentWord[X].English);
+									thisPart.Add(repeatPercentWord[pick]);
+									wordTemp_list.Add(repeatPercentWord[pick].English);
 									WordCount += 1;
-									Xtemp.Add(X);
+									Xtemp.Add(pick);
 										}
 								}
 							}
 					
 					
 							if(thisPart.Count < 4){
-								X = Random.Range(0, thisPercentWord.Count);
+								pick = Random.Range(0, thisPercentWord.Count);
 								
-								if(!wordTemp_list.Contains(thisPercentWord[X].English))
+								if(!wordTemp_list.Contains(thisPercentWord[pick].English))
 									{
-									thisPart.Add(thisPercentWord[X]);
-									wordTemp_list.Add(thisPercentWord[X].English);
-									thisPercentWord.RemoveAt(X);
+									thisPart.Add(thisPercentWord[pick]);
+									wordTemp_list.Add(thisPercentWord[pick].English);
+									thisPercentWord.RemoveAt(pick);
 									}
 							}
 					}//While end
@@ -611,18 +611,18 @@ public class MemoryGame : MonoBehaviour
 							if(thisPercentAllWord.Count < 4)
 							{
 								Debug.Log("This Word is < 4");
-								X = Random.Range(0, thisPercentAllWord.Count);
-									thisPart.Add(thisPercentAllWord[X]);
-									Xtemp.Add(X);
+								pick = Random.Range(0, thisPercentAllWord.Count);
+									thisPart.Add(thisPercentAllWord[pick]);
+									Xtemp.Add(pick);
 							}else
 							{
-								X = Random.Range(0, thisPercentAllWord.Count);
+								pick = Random.Range(0, thisPercentAllWord.Count);
 					
-									if(!thisPartWord.Contains(thisPercentAllWord[X].English))
+									if(!thisPartWord.Contains(thisPercentAllWord[pick].English))
 										{
-									thisPart.Add(thisPercentAllWord[X]);
-									thisPartWord.Add(thisPercentAllWord[X].English);
-									Xtemp.Add(X);
+									thisPart.Add(thisPercentAllWord[pick]);
+									thisPartWord.Add(thisPercentAllWord[pick].English);
+									Xtemp.Add(pick);
 										}
 							}
 						}
@@ -634,9 +634,9 @@ public class MemoryGame : MonoBehaviour
 			while(thisPart.Count < 4)
 			{
 				Debug.Log("This Word is < 4");
-				X = Random.Range(0, thisPercentAllWord.Count);
-				thisPart.Add(thisPercentAllWord[X]);
-				Xtemp.Add(X);
+				pick = Random.Range(0, thisPercentAllWord.Count);
+				thisPart.Add(thisPercentAllWord[pick]);
+				Xtemp.Add(pick);
 			}
 		}
 		
@@ -782,9 +782,9 @@ public class MemoryGame : MonoBehaviour
 		if(CompareIndex == null)
 		{
 			CurrentPos = _UICamera.ScreenToWorldPoint(Input.mousePosition);
-			GameObject tmp = Instantiate(Resources.Load("Prefabs/ComboEffect" + CurrentComboEffect.ToString()) as GameObject,CurrentPos,transform.rotation) as GameObject;
-			tmp.transform.parent = EffectParent;
-			tmp.transform.localScale = new Vector3(1,1,1);
+			GameObject effect = Instantiate(Resources.Load("Prefabs/ComboEffect" + CurrentComboEffect.ToString()) as GameObject,CurrentPos,transform.rotation) as GameObject;
+			effect.transform.parent = EffectParent;
+			effect.transform.localScale = new Vector3(1,1,1);
 			
 			ButtonAudioSource.clip = Resources.Load("CommonSound/" + ButtonAudioClip) as AudioClip;
 			ButtonAudioSource.Play();
@@ -800,9 +800,9 @@ public class MemoryGame : MonoBehaviour
 					if(Button.name == CompareIndex.name )
 					{
 						CurrentPos = _UICamera.ScreenToWorldPoint(Input.mousePosition);
-						GameObject tmp = Instantiate(Resources.Load("Prefabs/ComboEffect" + CurrentComboEffect.ToString()) as GameObject,CurrentPos,transform.rotation) as GameObject;
-						tmp.transform.parent = EffectParent;
-						tmp.transform.localScale = new Vector3(1,1,1);
+						GameObject effect = Instantiate(Resources.Load("Prefabs/ComboEffect" + CurrentComboEffect.ToString()) as GameObject,CurrentPos,transform.rotation) as GameObject;
+						effect.transform.parent = EffectParent;
+						effect.transform.localScale = new Vector3(1,1,1);
 						
 						Combo += 1;
 						CompleteCount++;
