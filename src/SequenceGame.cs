@@ -438,10 +438,10 @@ public class SequenceGame : MonoBehaviour {
     /// </summary>
     IEnumerator VictoryTimer()
     {
-        if (Victory.gameObject.transform.localScale.x > 1f)
+        if (Victory.transform.localScale.x > 1f)
         {
             yield return new WaitForSeconds(0.1f);
-            Victory.gameObject.transform.localScale = new Vector3(Victory.gameObject.transform.localScale.x - 0.2f, Victory.gameObject.transform.localScale.y - 0.2f, Victory.gameObject.transform.localScale.z - 0.2f);
+            Victory.transform.localScale = new Vector3(Victory.transform.localScale.x - 0.2f, Victory.transform.localScale.y - 0.2f, Victory.transform.localScale.z - 0.2f);
             StartCoroutine("VictoryTimer");
         }
         else
@@ -525,7 +525,7 @@ public class SequenceGame : MonoBehaviour {
 			VictoryAudio.Play();
 			NextGameButton.SetActive(false);
         }
-        Victory.gameObject.transform.localScale = new Vector3(3f, 3f, 3f);
+        Victory.transform.localScale = new Vector3(3f, 3f, 3f);
         StartCoroutine("VictoryTimer");
         ResultLabel.text = Score.ToString();
 
