@@ -621,8 +621,7 @@ public class SequenceGame : MonoBehaviour {
     }
 	public void NextLevel()
 	{
-		int MyChoicePercent = PlayerPrefs.GetInt("ChoicePercent") + 10;
-		PlayerPrefs.SetInt("ChoicePercent",MyChoicePercent);
+		PlayerPrefs.SetInt("ChoicePercent", PlayerPrefs.GetInt("ChoicePercent") + 10);
 		
 		Application.LoadLevel("SequenceGame");
 	}
@@ -653,7 +652,6 @@ public class SequenceGame : MonoBehaviour {
     private void PassToObject()
     {
         TextAsset textasset = Resources.Load("Json/Pass") as TextAsset;
-        JsonData jsondata = JsonMapper.ToObject(@textasset.text);
         Pass _Pass = JsonMapper.ToObject<Pass>(textasset.text);
 
         PlayerPrefs.SetString("Book1Module2PassData", _Pass._PassWord.Book1Module2);
