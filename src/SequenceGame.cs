@@ -231,10 +231,10 @@ public class SequenceGame : MonoBehaviour {
         // repeated entries of one word are adjacent in ExamData.
         for (int i = 0; i < GetExamData.ExamJsonCount; i++)
         {
-            // Wordtemp starts empty here, so the first entry always counts as a new word.
-            if (Wordtemp != _ExamJson.ExamData[i].English)
+            // previousWord starts empty here, so the first entry always counts as a new word.
+            if (previousWord != _ExamJson.ExamData[i].English)
             {
-                Wordtemp = _ExamJson.ExamData[i].English;
+                previousWord = _ExamJson.ExamData[i].English;
                 thisModuleWordCount++;
             }
         }
@@ -244,35 +244,35 @@ public class SequenceGame : MonoBehaviour {
         // them, e.g. 25 words at 30% gives 3*3 = 9 distinct words, and at 100% all 25.
         PercentNum = Mathf.Min((int)Mathf.Ceil(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent") / 10), thisModuleWordCount);
 
-        Wordtemp = string.Empty;
+        previousWord = string.Empty;
         // Takes entries from the start of ExamData until PercentNum distinct words are seen; every
         // row of a word shares the list, so one word may add several entries.
         while(WordCount!=PercentNum)
         {
-            if (_ExamJson.ExamData[tempCount].English != Wordtemp)
+            if (_ExamJson.ExamData[entryIndex].English != previousWord)
             {
                 WordCount++;
-                Wordtemp = _ExamJson.ExamData[tempCount].English;
+                previousWord = _ExamJson.ExamData[entryIndex].English;
             }
-            thisPercentAllWord.Add(_ExamJson.ExamData[tempCount]);
-            tempCount++;
+            thisPercentAllWord.Add(_ExamJson.ExamData[entryIndex]);
+            entryIndex++;
         }
 
         // Walks back from the end of the slice to collect the newest thisModuleNum distinct words;
         // these are asked first, before questions fall back to the whole slice.
         WordCount = 0;
-        Wordtemp = string.Empty;
+        previousWord = string.Empty;
         // Start from the last entry, so the words added by the latest ten-percent step come first.
-        tempCount = thisPercentAllWord.Count-1;
+        entryIndex = thisPercentAllWord.Count-1;
         while (WordCount != thisModuleNum)
         {
-            if (thisPercentAllWord[tempCount].English != Wordtemp)
+            if (thisPercentAllWord[entryIndex].English != previousWord)
             {
                 WordCount++;
-                Wordtemp = thisPercentAllWord[tempCount].English;
+                previousWord = thisPercentAllWord[entryIndex].English;
             }
-            thisPercentWord.Add(thisPercentAllWord[tempCount]);
-            tempCount--;
+            thisPercentWord.Add(thisPercentAllWord[entryIndex]);
+            entryIndex--;
         }
 
 		// The pass mark is fixed at 120 points and read back from the label into PassScore.
@@ -681,14 +681,14 @@ public class SequenceGame : MonoBehaviour {
 
     public int PercentNum = 0;
     private int thisModuleNum=0;
-    private int tempCount = 0;
+    private int entryIndex = 0;
     private int WordCount = 0;
     private int thisModuleWordCount = 0;
     private string thisModulePassData;
     private string[] PassOver;
     public List<ExamWord> thisPercentWord = new List<ExamWord>();
     public List<ExamWord> thisPercentAllWord = new List<ExamWord>();
-    private string Wordtemp = string.Empty;
+    private string previousWord = string.Empty;
 	private List<int> RandomTmp = new List<int>();
     public UILabel UnlockedLevelLabel;
 
