@@ -58,8 +58,8 @@ public class SequenceWordInit : MonoBehaviour {
     {
         yield return  new WaitForSeconds(.2f);
 
-        GameObject window=(GameObject)Resources.Load("Prefabs/SequenceLetters");
-        GameObject instantiatedGo = (GameObject)Instantiate(window);
+        GameObject prefab=(GameObject)Resources.Load("Prefabs/SequenceLetters");
+        GameObject instantiatedGo = (GameObject)Instantiate(prefab);
         instantiatedGo.transform.parent = GameObject.Find("UI Root/Camera/Top").transform;
         instantiatedGo.transform.localScale = new Vector3(1.2f,1.2f,1.2f);
 
@@ -101,11 +101,11 @@ public class SequenceWordInit : MonoBehaviour {
             SequenceGame.Instance.CurrentPos = SequenceGame.Instance._UICamera.ScreenToWorldPoint(Input.mousePosition);
 
             //生成Effect粒子
-            GameObject rb = Instantiate(Resources.Load("Prefabs/ComboEffect" + SequenceGame.Instance.CurrentComboEffect.ToString()), SequenceGame.Instance.CurrentPos, transform.rotation) as GameObject;
+            GameObject effect = Instantiate(Resources.Load("Prefabs/ComboEffect" + SequenceGame.Instance.CurrentComboEffect.ToString()), SequenceGame.Instance.CurrentPos, transform.rotation) as GameObject;
             //设置Effect的父节点
-            rb.transform.parent = SequenceGame.Instance.EffectParent;
+            effect.transform.parent = SequenceGame.Instance.EffectParent;
             //还原scale
-            rb.transform.localScale = new Vector3(1, 1, 1);
+            effect.transform.localScale = new Vector3(1, 1, 1);
 
             //判断用户输入结果显示
             SequenceGame.Instance.TypeLabel.text += buttonContent;
@@ -193,10 +193,10 @@ public class SequenceWordInit : MonoBehaviour {
         StartCoroutine("WrongEffect");
     }
 
-    void TweenFinishde(GameObject e)
+    void TweenFinishde(GameObject button)
     {
         //销毁对象
-        Destroy(e);
+        Destroy(button);
     }
 
     IEnumerator WrongEffect()
