@@ -48,7 +48,7 @@ public class MemoryGame : MonoBehaviour
 	public int repeatWordCount;
 	int thisModuleNum;
 	int thisModuleWordCount;
-	int tempCount;
+	int entryIndex;
 	int WordCount;
 	string thisModulePassData;
 	string[] PassOver;
@@ -75,7 +75,7 @@ public class MemoryGame : MonoBehaviour
 	public List<ExamWord> repeatPercentWord = new List<ExamWord>();
 	public List<ExamWord> previousPercentAllWord = new List<ExamWord>();
 	public List<string> repeatWord = new List<string>();
-	string Wordtemp = string.Empty;
+	string lastWord = string.Empty;
 	
 	/// <summary>
 	/// Combo sets the points per match and the click effect tier. Counts 0–3 give 3 points, 4–6
@@ -264,8 +264,8 @@ public class MemoryGame : MonoBehaviour
 		// Entries that share a word must be adjacent in the exam data, or that word is counted
 		// again.
 		for(int i = 0;i < GetExamData.ExamJsonCount; i++){
-			if(Wordtemp != _ExamJson.ExamData[i].English){
-				Wordtemp = _ExamJson.ExamData[i].English;
+			if(lastWord != _ExamJson.ExamData[i].English){
+				lastWord = _ExamJson.ExamData[i].English;
 				thisModuleWordCount++;
 			}
 		}
@@ -277,7 +277,7 @@ public class MemoryGame : MonoBehaviour
 		// This is the number of distinct words covered up to the chosen percent, at most all of
 		// them. For example, 47 words at 30% gives 5 * (30/10) = 15, and at 100% all 47.
 		PercentNum = Mathf.Min((int)Mathf.Ceil(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent")/10), thisModuleWordCount);
-		Wordtemp = string.Empty;
+		lastWord = string.Empty;
 		
 		if(PlayerPrefs.GetInt("ChoicePercent") > 10){
 			// This is the word count before the chosen band, whose thisModuleNum words end at
@@ -288,64 +288,64 @@ public class MemoryGame : MonoBehaviour
 			// words have been passed. previousPercentAllWord.Count is then the entry offset where
 			// the current band begins.
 			while(WordCount != previousPercentNum){
-				if(_ExamJson.ExamData[tempCount].English != Wordtemp)
+				if(_ExamJson.ExamData[entryIndex].English != lastWord)
 				{
 					WordCount++;
-					Wordtemp = _ExamJson.ExamData[tempCount].English;
+					lastWord = _ExamJson.ExamData[entryIndex].English;
 				}
-				previousPercentAllWord.Add(_ExamJson.ExamData[tempCount]);
-				tempCount ++;
+				previousPercentAllWord.Add(_ExamJson.ExamData[entryIndex]);
+				entryIndex ++;
 			}
 			
 		}
 		
 		WordCount = 0;
-		Wordtemp = string.Empty;
-		tempCount = 0;
+		lastWord = string.Empty;
+		entryIndex = 0;
 		
 		// This loop collects every entry from the start of the module up to the end of the chosen
 		// band. It reads ExamData past its end if the data holds fewer distinct words than
 		// PercentNum.
 		while(WordCount != PercentNum)
 		{
-			if(_ExamJson.ExamData[tempCount].English != Wordtemp)
+			if(_ExamJson.ExamData[entryIndex].English != lastWord)
 			{
 				WordCount++;
-				Wordtemp = _ExamJson.ExamData[tempCount].English;
+				lastWord = _ExamJson.ExamData[entryIndex].English;
 			}
-				thisPercentAllWord.Add(_ExamJson.ExamData[tempCount]);
-				tempCount ++;
+				thisPercentAllWord.Add(_ExamJson.ExamData[entryIndex]);
+				entryIndex ++;
 
 		}
 					WordCount = 0;
-					Wordtemp = string.Empty;
+					lastWord = string.Empty;
 		if(PlayerPrefs.GetInt("ChoicePercent") > 10)
 		{
 			// The scan starts at the first entry of the current band, so only its thisModuleNum
 			// words are sorted below.
-			tempCount = previousPercentAllWord.Count;
-		}else tempCount = 0;
+			entryIndex = previousPercentAllWord.Count;
+		}else entryIndex = 0;
 				// The first entry of each new word goes to thisPercentWord. Any later entry with
 				// the same English goes to repeatPercentWord, and the word is listed once in
 				// repeatWord.
 				while(WordCount < thisModuleNum)
 				{
-					if(thisPercentAllWord[tempCount].English != Wordtemp)
+					if(thisPercentAllWord[entryIndex].English != lastWord)
 					{
 						WordCount++;
-						Wordtemp = thisPercentAllWord[tempCount].English;
-						thisPercentWord.Add(thisPercentAllWord[tempCount]);
+						lastWord = thisPercentAllWord[entryIndex].English;
+						thisPercentWord.Add(thisPercentAllWord[entryIndex]);
 					}else{
-						if(!repeatWord.Contains(thisPercentAllWord[tempCount].English)){
-							repeatWord.Add(thisPercentAllWord[tempCount].English);
+						if(!repeatWord.Contains(thisPercentAllWord[entryIndex].English)){
+							repeatWord.Add(thisPercentAllWord[entryIndex].English);
 							repeatWordCount++;
 						}
-						repeatPercentWord.Add(thisPercentAllWord[tempCount]);
+						repeatPercentWord.Add(thisPercentAllWord[entryIndex]);
 					}
-					tempCount++;
+					entryIndex++;
 				}
 				
-				tempCount = 0;
+				entryIndex = 0;
 				int wordIndex = 0;
 				bool PreviousList = false;
 				
@@ -368,7 +368,7 @@ public class MemoryGame : MonoBehaviour
 					}
 					if(!PreviousList)
 						wordIndex++;
-					tempCount++;
+					entryIndex++;
 				}
 		
 		// The pass score is read back from the label, so the label text and PassScore always
@@ -444,7 +444,7 @@ public class MemoryGame : MonoBehaviour
 		Xtemp = new List<int>();
 		wordTemp_list = new List<string>();
 		pick = 0;
-		tempCount = 0;
+		entryIndex = 0;
 		WordCount = 0;
 		
 		
@@ -659,7 +659,7 @@ public class MemoryGame : MonoBehaviour
 			index++;
 			Buttons[i*2].SetActive(true);
 			// Handlers are cleared during the preview so clicks there do nothing. They are
-			// attached at 636.
+			// attached after the one-second preview below.
 			UIEventListener.Get(Buttons[i*2]).onClick = null;
 			Buttons[i*2].GetComponentInChildren<UILabel>().text = thisPart[i].English;
 			Buttons[i*2+1].SetActive(true);

@@ -231,10 +231,10 @@ public class SequenceGame : MonoBehaviour {
         // repeated entries of one word are adjacent in ExamData.
         for (int i = 0; i < GetExamData.ExamJsonCount; i++)
         {
-            // previousWord starts empty here, so the first entry always counts as a new word.
-            if (previousWord != _ExamJson.ExamData[i].English)
+            // lastWord starts empty here, so the first entry always counts as a new word.
+            if (lastWord != _ExamJson.ExamData[i].English)
             {
-                previousWord = _ExamJson.ExamData[i].English;
+                lastWord = _ExamJson.ExamData[i].English;
                 thisModuleWordCount++;
             }
         }
@@ -244,15 +244,15 @@ public class SequenceGame : MonoBehaviour {
         // them, e.g. 25 words at 30% gives 3*3 = 9 distinct words, and at 100% all 25.
         PercentNum = Mathf.Min((int)Mathf.Ceil(thisModuleWordCount / 10f) * (PlayerPrefs.GetInt("ChoicePercent") / 10), thisModuleWordCount);
 
-        previousWord = string.Empty;
+        lastWord = string.Empty;
         // Takes entries from the start of ExamData until PercentNum distinct words are seen; every
         // row of a word shares the list, so one word may add several entries.
         while(WordCount!=PercentNum)
         {
-            if (_ExamJson.ExamData[entryIndex].English != previousWord)
+            if (_ExamJson.ExamData[entryIndex].English != lastWord)
             {
                 WordCount++;
-                previousWord = _ExamJson.ExamData[entryIndex].English;
+                lastWord = _ExamJson.ExamData[entryIndex].English;
             }
             thisPercentAllWord.Add(_ExamJson.ExamData[entryIndex]);
             entryIndex++;
@@ -261,15 +261,15 @@ public class SequenceGame : MonoBehaviour {
         // Walks back from the end of the slice to collect the newest thisModuleNum distinct words;
         // these are asked first, before questions fall back to the whole slice.
         WordCount = 0;
-        previousWord = string.Empty;
+        lastWord = string.Empty;
         // Start from the last entry, so the words added by the latest ten-percent step come first.
         entryIndex = thisPercentAllWord.Count-1;
         while (WordCount != thisModuleNum)
         {
-            if (thisPercentAllWord[entryIndex].English != previousWord)
+            if (thisPercentAllWord[entryIndex].English != lastWord)
             {
                 WordCount++;
-                previousWord = thisPercentAllWord[entryIndex].English;
+                lastWord = thisPercentAllWord[entryIndex].English;
             }
             thisPercentWord.Add(thisPercentAllWord[entryIndex]);
             entryIndex--;
@@ -688,7 +688,7 @@ public class SequenceGame : MonoBehaviour {
     private string[] PassOver;
     public List<ExamWord> thisPercentWord = new List<ExamWord>();
     public List<ExamWord> thisPercentAllWord = new List<ExamWord>();
-    private string previousWord = string.Empty;
+    private string lastWord = string.Empty;
 	private List<int> RandomTmp = new List<int>();
     public UILabel UnlockedLevelLabel;
 

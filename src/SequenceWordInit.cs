@@ -58,8 +58,8 @@ public class SequenceWordInit : MonoBehaviour {
     {
         yield return  new WaitForSeconds(.2f);
 
-        GameObject prefab=(GameObject)Resources.Load("Prefabs/SequenceLetters");
-        GameObject instantiatedGo = (GameObject)Instantiate(prefab);
+        GameObject letterPrefab=(GameObject)Resources.Load("Prefabs/SequenceLetters");
+        GameObject instantiatedGo = (GameObject)Instantiate(letterPrefab);
         instantiatedGo.transform.parent = GameObject.Find("UI Root/Camera/Top").transform;
         instantiatedGo.transform.localScale = new Vector3(1.2f,1.2f,1.2f);
 
