@@ -219,7 +219,7 @@ public class Word_ButtonClick : MonoBehaviour {
         // Group size is the number of words divided by 10, rounded up. With 23 words, ceil(2.3) =
         // 3, so the first 3 buttons show 10%, the next 3 show 20%, and so on.
         float PercentAdd = thisModuleWordCount / 10f;      // 單字數除10
-        double Result = System.Math.Ceiling((double)PercentAdd);
+        double Result = System.Math.Ceiling(PercentAdd);
         AddPercent = 0;
 
         // Reset so the first entry counts as a new word again in this second pass.
@@ -325,7 +325,7 @@ public class Word_ButtonClick : MonoBehaviour {
         #endregion
 
         // 模組名稱
-        ModuleLabel.text = (PlayerPrefs.GetString("ChoiceModule"));
+        ModuleLabel.text = PlayerPrefs.GetString("ChoiceModule");
 
         // 例句按鈕
         for (int i = 0; i < ExampleButton.Length; i++)
