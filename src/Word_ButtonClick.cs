@@ -350,7 +350,7 @@ public class Word_ButtonClick : MonoBehaviour {
         ScrollView.transform.position = new Vector2(-0.7f, -1f);
         ScrollView.GetComponent<UIPanel>().clipOffset = new Vector2(283f,520f);
         ScrollView.SetActive(false);
-        if (WordPanel.gameObject.active)
+        if (WordPanel.active)
         {
             WordPanel.SetActive(false);
             Board.SetActive(true);
@@ -394,7 +394,7 @@ public class Word_ButtonClick : MonoBehaviour {
         WordLevel.SetActive(true);
         BackGround.spriteName = "人物介面-27";
         WordPanel.SetActive(true);
-        Leaves.gameObject.SetActive(true);
+        Leaves.SetActive(true);
         // Copies the button's percentage onto the card.
         WordPanelPercentLabel.text = Button.GetComponentInChildren<UILabel>().text;
         for (int i = 0; i < 3; i++)
@@ -713,7 +713,7 @@ public class Word_ButtonClick : MonoBehaviour {
         WordLevel.SetActive(false);
         BackGround.spriteName = "人物介面-27";
         WordPanel.SetActive(true);
-        Leaves.gameObject.SetActive(true);
+        Leaves.SetActive(true);
         for (int i = 0; i < 3; i++)
         {
             WordNameCH[i].gameObject.active = true;
@@ -966,7 +966,7 @@ public class Word_ButtonClick : MonoBehaviour {
         WordName1CH.text = string.Empty;
         SoundButton.SetActive(false);
         SoundButton1.SetActive(false);
-        Leaves.gameObject.SetActive(false);
+        Leaves.SetActive(false);
         _DropAudio.Play();
         // Second step: the first strip is hidden and the second strip is shown.
         yield return new WaitForSeconds(0.3f);
@@ -1075,7 +1075,7 @@ public class Word_ButtonClick : MonoBehaviour {
                 Pos3Sprite.spriteName = pos3SpriteName + "a";
                 POS1.GetComponent<UIButton>().normalSprite = pos1SpriteName;
                 POS2.GetComponent<UIButton>().normalSprite = pos2SpriteName + "a";
-                if (POS3.gameObject.active)
+                if (POS3.active)
                 {
                     POS3.GetComponent<UIButton>().normalSprite = pos3SpriteName + "a";
                 }
@@ -1086,7 +1086,7 @@ public class Word_ButtonClick : MonoBehaviour {
                 Pos3Sprite.spriteName = pos3SpriteName + "a";
                 POS1.GetComponent<UIButton>().normalSprite = pos1SpriteName + "a";
                 POS2.GetComponent<UIButton>().normalSprite = pos2SpriteName;
-                if (POS3.gameObject.active)
+                if (POS3.active)
                 {
                     POS3.GetComponent<UIButton>().normalSprite = pos3SpriteName + "a";
                 }
@@ -1097,7 +1097,7 @@ public class Word_ButtonClick : MonoBehaviour {
                 Pos3Sprite.spriteName = pos3SpriteName;
                 POS1.GetComponent<UIButton>().normalSprite = pos1SpriteName + "a";
                 POS2.GetComponent<UIButton>().normalSprite = pos2SpriteName + "a";
-                if (POS3.gameObject.active)
+                if (POS3.active)
                 {
                     POS3.GetComponent<UIButton>().normalSprite = pos3SpriteName;
                 }
@@ -1227,7 +1227,7 @@ public class Word_ButtonClick : MonoBehaviour {
     /// </summary>
     void Update()
     {
-        if (ScrollView.gameObject.active)
+        if (ScrollView.active)
         {
             Typesetting();
         }
