@@ -219,7 +219,7 @@ public class Word_ButtonClick : MonoBehaviour {
         // Group size is the number of words divided by 10, rounded up. With 23 words, ceil(2.3) =
         // 3, so the first 3 buttons show 10%, the next 3 show 20%, and so on.
         float PercentAdd = thisModuleWordCount / 10f;      // 單字數除10
-        double Result = System.Math.Ceiling(PercentAdd);
+        double GroupSize = System.Math.Ceiling(PercentAdd);
         AddPercent = 0;
 
         // Reset so the first entry counts as a new word again in this second pass.
@@ -227,7 +227,7 @@ public class Word_ButtonClick : MonoBehaviour {
         for (int i = 0; i < GetExamData.ExamJsonCount; i++)
         {
             // The group is full, so the label steps up. The cap keeps it from passing 100%.
-            if (AddPercent == Result)
+            if (AddPercent == GroupSize)
             {
                 if (PercentNumber < 100)
                 {
@@ -250,8 +250,8 @@ public class Word_ButtonClick : MonoBehaviour {
                 UILabel goPercentLabel = go.GetComponentInChildren<UILabel>();
                 goPercentLabel.text = PercentNumber.ToString() + "%";
                 goPercentLabel.gameObject.active = false;
-                UILabel WordName = go.GetComponentInChildren<UILabel>();
-                WordName.GetComponentInChildren<UILabel>().text = _ExamJsonWord.ExamData[i].English;
+                UILabel goWordLabel = go.GetComponentInChildren<UILabel>();
+                goWordLabel.GetComponentInChildren<UILabel>().text = _ExamJsonWord.ExamData[i].English;
                 goPercentLabel.gameObject.active = true;
                 WordTemp = _ExamJsonWord.ExamData[i].English;
                 
@@ -299,8 +299,8 @@ public class Word_ButtonClick : MonoBehaviour {
             // Choice buttons show no percentage.
             goPercentLabel.text = string.Empty;
             goPercentLabel.gameObject.active = false;
-            UILabel WordName = go.GetComponentInChildren<UILabel>();
-            WordName.GetComponentInChildren<UILabel>().text = _ExamJsonChoice.ExamData[i].English;
+            UILabel goWordLabel = go.GetComponentInChildren<UILabel>();
+            goWordLabel.GetComponentInChildren<UILabel>().text = _ExamJsonChoice.ExamData[i].English;
             goPercentLabel.gameObject.active = true;
             
             UIEventListener.Get(go).onClick = ChoicePanelButton;
@@ -1024,8 +1024,8 @@ public class Word_ButtonClick : MonoBehaviour {
             }
             else
             {
-                string RipWord = PlayerPrefs.GetString(PlayerPrefs.GetString("ChoiceBook") + PlayerPrefs.GetString("ChoiceModule") + "RipChoice");
-                PlayerPrefs.SetString(PlayerPrefs.GetString("ChoiceBook") + PlayerPrefs.GetString("ChoiceModule") + "RipChoice", RipWord + ButtonTemp.name + "/");
+                string RipChoice = PlayerPrefs.GetString(PlayerPrefs.GetString("ChoiceBook") + PlayerPrefs.GetString("ChoiceModule") + "RipChoice");
+                PlayerPrefs.SetString(PlayerPrefs.GetString("ChoiceBook") + PlayerPrefs.GetString("ChoiceModule") + "RipChoice", RipChoice + ButtonTemp.name + "/");
             }
 
             InputPanel.SetActive(false);
