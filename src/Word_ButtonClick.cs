@@ -28,7 +28,7 @@ public class Word_ButtonClick : MonoBehaviour {
     public List<GameObject> _ChoiceButton = new List<GameObject>();  //選擇題列表Button
     #endregion
 
-    #region 單字/選再選擇題 主要物件
+    #region 單字/選擇題 主要物件
     private Vector2 BoardPos;
     private int ButtonID;
     public BoxCollider Range;
