@@ -1204,7 +1204,7 @@ public class Word_ButtonClick : MonoBehaviour {
     /// </summary>
     void KK(string FileName)
     {
-        // The cast throws if the asset is missing, because the result is then null.
+        // A missing asset loads as null, so reading its text on the next line throws.
         KKResources = (TextAsset)Resources.Load("KK/" + FileName, typeof(TextAsset));
         StringReader strReader = new StringReader(KKResources.text);
 
